@@ -1,0 +1,672 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+
+// Provides an interface to the AI model and updates view components when changes occur
+
+namespace AiDesigner
+{
+  public class DesignerController
+  {
+
+  #region members
+    SettingsStore m_Registry = new SettingsStore();
+    AiModel m_Model = new AiModel();
+    ProgressWindow m_Splash = new ProgressWindow();
+
+    Form m_MainForm = new Form();
+
+    
+    decimal m_EasyDefault = 0.5M;
+    decimal m_MediumDefault = 0.75M;
+    decimal m_HardDefault = 1.0M;
+  #endregion
+
+  #region properties
+    public SettingsStore Registry
+    {
+      get { return m_Registry; }
+    }
+
+    public AiModel Model
+    {
+      get { return m_Model; }
+    }
+  #endregion
+
+  #region public methods
+    public DesignerController()
+    {
+      m_Registry.LoadDefaults();
+      m_Registry.LoadSettings();
+    }
+
+    public void EditAiName()
+    {
+      // display the ai name dialog
+      DesignNameDialog g = new DesignNameDialog();
+      DialogResult d = g.ShowDialog(m_MainForm);
+      if (d == DialogResult.OK)
+      {
+        Model.CurrentAi.Name = g.GetValue();
+        Model.CurrentAi.WriteSite();
+      } 
+    }
+
+    public void SetOwnerForm(Form value)
+    {
+      m_MainForm = value;
+    }
+
+    public void SaveDesign()
+    {
+      SaveFileDialog sfd = new SaveFileDialog();
+      sfd.Filter = "Total Annihilation Archive|*.ufo";
+      sfd.Title = "Save AI Design";
+
+      if (sfd.ShowDialog() == DialogResult.OK)
+      {
+        if (sfd.FileName.Trim().Length > 0)
+        {
+          HpiArchive ar = new HpiArchive();
+          // The text design is kept under the user's application data folder, named after the
+          // chosen file, and then packed into the archive beside it.
+          string fd = string.Format("{0}\\SAID2\\Ai\\", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+          if (!Directory.Exists(fd))
+          {
+            Directory.CreateDirectory(fd);
+          }
+          string aiName = Path.GetFileNameWithoutExtension(sfd.FileName);
+          string altPath = string.Format("{0}{1}.txt", fd, aiName);
+          this.SaveAiFile(altPath);
+        
+          // The .ufo extension is forced whatever the user typed in the dialog.
+          string destFilename = string.Format("{0}\\{1}.ufo", Path.GetDirectoryName(sfd.FileName), aiName);
+
+          ar.PackAiText(destFilename, altPath, aiName);
+        }
+      }
+    }
+
+    public DialogResult OpenDesign()
+    {
+      OpenFileDialog ofd = new OpenFileDialog();
+      ofd.Filter = "AI Designs and Archives|*.txt;*.ufo;*.hpi;*.ccx;*.gp?";
+
+      ofd.Title = "Open AI Design";
+
+      DialogResult dr = ofd.ShowDialog();
+      if (dr == DialogResult.OK)
+      {
+        if (ValidateSize(ofd.FileName))
+        {
+          // Matches the extension anywhere in the path, not only at the end, and "gp." accepts any
+          // third letter, as the *.gp? filter does.
+          string pattern = @".+?\.(ccx|gp.|hpi|ufo)";
+          bool isArchive = Regex.IsMatch(ofd.FileName, pattern);
+          HpiArchive ar = new HpiArchive();
+
+          if (isArchive)
+          {
+            // Archives are unpacked first; the user then picks one of the extracted scripts, and
+            // cancelling that choice loads nothing.
+            if (ar.ExtractAiScripts(ofd.FileName))
+            {
+              ArchiveSelectDialog si = new ArchiveSelectDialog();
+              if (si.ShowDialog() == DialogResult.OK)
+              {
+                Model.CurrentAi.LoadFile(si.FileName);
+              }
+            }
+            else
+            {
+              string message = string.Format("{0} is not a valid AI design or archive and could not be used.", ofd.FileName);
+              MessageBox.Show(message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+          }
+          else
+          {
+            Model.CurrentAi.LoadFile(ofd.FileName);
+          }
+          // Runs even when nothing was loaded, so the unit view is rebuilt from whatever the
+          // current design holds.
+          this.RefreshFilters();
+        }
+        else
+        {
+          string message = string.Format("{0} is not a valid AI design or archive and could not be used.", ofd.FileName);
+          MessageBox.Show(message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+      }
+      return dr;
+    }
+
+    public void RunStartup()
+    {
+      m_Model.ProcessingFile += new EventHandler(Model_ProcessingFile);
+      m_Model.ProcessingArchive += new EventHandler(Model_ProcessingArchive);
+      m_Model.StartingLoad += new EventHandler(OnProgressLoaded);
+
+      // The splash is modal; shown on this thread it blocks until closed, otherwise it is queued
+      // on the form's thread and loading continues here.
+      if (!m_MainForm.InvokeRequired)
+      {
+        m_Splash.ShowDialog(this.m_MainForm);
+      }
+      else
+      {
+        m_MainForm.BeginInvoke(new MethodInvoker(this.ShowSplash));
+      }
+
+      // Busy-waits so progress updates only start once the splash is on screen.
+      while (!m_Splash.Visible)
+        ;
+
+      m_Model.Initialize();
+      int a = m_Model.GetUnitsLength();
+      m_Model.LoadTdfs();
+      // The bar gets one step per unit plus one for the final load step raised by StartingLoad.
+      int b = a + 1;
+      m_Splash.AdjustBar(b);
+      m_Model.Load();
+
+      if (!m_MainForm.InvokeRequired)
+      {
+        m_Splash.Close();
+        m_MainForm.Focus();
+        m_MainForm.Enabled = true;
+      }
+      else
+      {
+       m_MainForm.BeginInvoke(new MethodInvoker(this.CloseSplash));
+      }
+      // Handlers are removed so later model loads do not drive the closed splash.
+      m_Model.ProcessingFile -= new EventHandler(Model_ProcessingFile);
+      m_Model.ProcessingArchive -= new EventHandler(Model_ProcessingArchive);
+      m_Model.StartingLoad -= new EventHandler(OnProgressLoaded);
+    }
+
+    public void CheckTaDirectory()
+    {
+      string ta = m_Registry.GetSetting("TADir");
+      if (ta.Trim().Length == 0)
+      {
+        SetTaDir();
+      }
+    }
+
+    public void RefreshFilters()
+    {
+      // Assigning the property to itself makes the model reapply the current class filter.
+      Model.UnitClass = Model.UnitClass;
+    }
+
+    public void SetFaction(string value)
+    {
+      Model.Faction = value;
+    }
+    public void SetUnitClass(string value)
+    {
+      Model.UnitClass = value;
+    }
+
+    public void SelectAllFactions()
+    {
+      Model.Faction = "ALL";
+    }
+
+    public void SelectAllClasses()
+    {
+      Model.UnitClass = "ALL";
+    }
+
+    public void SelectChangedClass()
+    {
+      Model.UnitClass = "CHANGED";
+    }
+    public void SelectVtol()
+    {
+      Model.UnitClass = "VTOL";
+    }
+    public void SelectCommanders()
+    {
+      Model.UnitClass = "COMMANDER";
+    }
+    public void SelectFortifications()
+    {
+      Model.UnitClass = "FORT";
+    }
+    public void SelectKbots()
+    {
+      Model.UnitClass = "KBOT";
+    }
+    public void SelectShipsWater()
+    {
+      // Several classes are passed as one semicolon-separated value.
+      Model.UnitClass = "SHIP;WATER";
+    }
+    public void SelectPlants()
+    {
+      Model.UnitClass = "PLANT";
+    }
+    public void SelectEnergyMetal()
+    {
+      Model.UnitClass = "ENERGY;METAL";
+    }
+    public void SelectSpecial()
+    {
+      Model.UnitClass = "SPECIAL";
+    }
+    public void SelectTanks()
+    {
+      Model.UnitClass = "TANK";
+    }
+    public void SelectConstructors()
+    {
+      Model.UnitClass = "CNSTR";
+    }
+
+    public void SelectArm()
+    {
+      Model.Faction = "Arm";
+    }
+
+    public void SelectCore()
+    {
+      Model.Faction = "Core";
+    }
+  #endregion
+
+  #region event handlers
+    public void OnProgressLoaded(object sender, EventArgs e)
+    {
+      m_Splash.SetText(("Loading main form..."));
+      m_Splash.StepBar();
+      Thread.Sleep(0);
+    }
+
+    private void Model_ProcessingArchive(object sender, EventArgs e)
+    {
+      // The archive name arrives as the sender; if it is not a string the name shows as empty.
+      string text = string.Format("Processing Archive '{0}' ...", sender as string);
+      m_Splash.SetText(text);
+    }
+
+    private void Model_ProcessingFile(object sender, EventArgs e)
+    {
+      // Senders of any other type leave the text empty, but the bar still moves.
+      string text = "";
+      if (sender is AiUnit)
+      {
+        AiUnit u = sender as AiUnit;
+        string unitSide = u.GetValueAsString("Side");
+        string unitName = u.GetValueAsString("Name");
+        text = string.Format("Processing... {0} {1}", unitSide, unitName);
+      }
+      else if (sender is MapTestInfo)
+      {
+        MapTestInfo t = sender as MapTestInfo;
+        text = string.Format("Processing... {0}", t.InGameName);
+      }
+
+      m_Splash.SetText(text);
+      m_Splash.AdvanceBarOne();
+    }
+
+    public void OpenAiProperties()
+    {
+      AiPropertiesDialog amf = new AiPropertiesDialog();
+      amf.Model = Model;
+      amf.ShowDialog(m_MainForm);
+    }
+
+    public void SetAiName()
+    {
+      DesignNameDialog ak = new DesignNameDialog();
+      ak.Text = "AI Design";
+      DialogResult d = ak.ShowDialog(this.m_MainForm);
+      if (d == DialogResult.OK)
+      {
+        Model.CurrentAi.Name = ak.GetValue();
+      }
+    }
+
+    public void OpenTempDesign()
+    {
+      string text = string.Format("{0}\\SAID2\\aiTemp.txt", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+      string dir = Path.GetDirectoryName(text);
+      if (!Directory.Exists(dir))
+      {
+        Directory.CreateDirectory(dir);
+      }
+      this.SaveAiFile(text);
+      try
+      {
+        Process.Start(text);
+      }
+      catch { }
+    }
+
+    public bool CreatePlayTestFile()
+    {
+      string applicationDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+      // The play-test file always goes to the same fixed name, replacing the previous one.
+      string destFilename = applicationDirectory + "\\" + "AI" + "\\aidesigner2.txt";
+      string dir = applicationDirectory + "\\" + "AI";
+      if (!Directory.Exists(dir))
+      {
+        Directory.CreateDirectory(dir);
+      }
+      this.SaveAiFile(destFilename);
+      bool success = true;
+      // Success is judged only by the file existing afterwards.
+      if (!File.Exists(destFilename))
+      {
+        string message = string.Format("The Play Test AI {0} could not be created.", destFilename);
+        MessageBox.Show(message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        success = false;
+      }
+      return success;
+    }
+
+    /// <summary>
+    /// Writes the header block, then the weights, then the three difficulty plans, creating or
+    /// overwriting the file at the path given.
+    /// </summary>
+    private void SaveAiFile(string path)
+    {
+      System.IO.StreamWriter file;
+      file = System.IO.File.CreateText(path);
+      string author = Registry.GetSetting("Author");
+      if (author.Trim().Length == 0)
+      {
+        author = "N/A";
+      }
+      file.AutoFlush = true;
+      file.WriteLine("/");
+      file.WriteLine(string.Format("-Date: {0}", DateTime.Now.ToShortDateString()));
+      file.WriteLine(string.Format("-Auth: {0}", author)); 
+      file.WriteLine(string.Format("-Name: {0}", Model.CurrentAi.Name));
+      file.WriteLine(string.Format("-Used: {0}", "Small AI Designer 2.0.0"));
+      file.WriteLine("/");
+      file.WriteLine();
+      file.WriteLine("/ Build Priorities /");
+      // The writer is already flushing on every line, so the header is on disk even if writing the
+      // priorities throws.
+      file = WritePriorityItems(file);
+      file.Close();
+      file = null;
+    }
+
+    System.IO.StreamWriter WritePriorityItems(System.IO.StreamWriter writer)
+    {
+      AiUnit u;
+      foreach (KeyValuePair<string, AiUnit> unitentry in Model.CurrentAi.Units)
+      {
+        u = unitentry.Value;
+        // Weights are written for every unit with two decimals, including those with zero weight,
+        // unlike the limit lines below.
+        writer.WriteLine(string.Format("Weight {0} {1:F2}", u.GetValueAsString("UnitName"), u.Weight));
+      }
+
+      writer.WriteLine();
+      writer.WriteLine("Plan Easy");
+      AiUnit previewUnit;
+      int x;
+      foreach (KeyValuePair<string, AiUnit> unitentry in Model.CurrentAi.Units)
+      {
+        previewUnit = unitentry.Value;
+        // Limit scaled by the Easy factor and truncated toward zero, e.g. 0.5 * 7 = 3.5 written as
+        // 3; units with a limit of zero or less get no line in any plan.
+        x = (int)(m_EasyDefault * previewUnit.Limit);
+        if (previewUnit.Limit > 0)
+        {
+          writer.WriteLine(string.Format("Limit {0} {1}", previewUnit.GetValueAsString("UnitName"), x));
+        }   
+      }
+      writer.WriteLine();
+      writer.WriteLine("Plan Medium");
+      AiUnit acUnit;
+      int cHard;
+      foreach (KeyValuePair<string, AiUnit> unitentry in Model.CurrentAi.Units)
+      {
+        acUnit = unitentry.Value;
+        // Same truncation with the Medium factor: 0.75 * 7 = 5.25 is written as 5.
+        cHard = (int)(m_MediumDefault * acUnit.Limit);
+        if (acUnit.Limit > 0)
+        {
+          writer.WriteLine(string.Format("Limit {0} {1}", acUnit.GetValueAsString("UnitName"), cHard));
+        }
+      }
+      writer.WriteLine();
+      writer.WriteLine("Plan Hard");
+      AiUnit moUnit;
+      int bHard;
+      foreach (KeyValuePair<string, AiUnit> unitentry in Model.CurrentAi.Units)
+      {
+        moUnit = unitentry.Value;
+        // The Hard factor is 1.0, so the limit is written unchanged.
+        bHard = (int)(m_HardDefault * moUnit.Limit);
+        if (moUnit.Limit > 0)
+        {
+          writer.WriteLine(string.Format("Limit {0} {1}", moUnit.GetValueAsString("UnitName"), bHard));
+        }
+      }
+      return writer;
+    }
+
+    public void RandomizeWeights()
+    {
+      string message = "This will overwrite current weights and limits in your AI design.";
+      if (MessageBox.Show(message, "Random", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
+      {
+        // Reloaded so changes made in the preferences since startup take effect.
+        m_Registry.LoadSettings();
+        decimal w = 0;
+        int l = 0;
+        decimal.TryParse(Registry.GetSetting("WeightMax"), out w);
+        int.TryParse(Registry.GetSetting("LimitMax"), out l);
+        // An unparsable or zero setting leaves the value at 0, so the fallbacks 100 and 50 are
+        // used instead.
+        if (w == 0)
+        {
+          w = 100;
+        }
+        if (l == 0)
+        {
+          l = 50;
+        }
+        Random rc = new Random();
+        foreach (AiUnit u in Model.CurrentAi.Units.Values)
+        {
+          // Random.Next excludes its upper bound, so limits fall in 0 to l-1; with the default of
+          // 50 the largest limit is 49.
+          int limit = rc.Next(0, l);
+          // NextDouble is below 1, so weights fall in 0 up to but not reaching w, e.g. 0 to just
+          // under 100.
+          decimal weight = (decimal)rc.NextDouble() * w;
+          if (limit > l)
+          {
+            limit = l;
+          }
+          if (weight > w)
+          {
+            weight = w;
+          }
+          u.Limit = limit;
+          u.Weight = weight;
+        }
+      }
+    }
+
+    public void MergeAiDesign()
+    {
+      OpenFileDialog ofd = new OpenFileDialog();
+      ofd.Filter = "AI Designs and Archives|*.txt;*.ufo;*.hpi;*.ccx;*.gp?";
+
+      ofd.Title = "Merge AI Design";
+
+      DialogResult dr = ofd.ShowDialog();
+      if (dr == DialogResult.OK)
+      {
+        if (ValidateSize(ofd.FileName))
+        {
+          string pattern = @".+?\.(ccx|gp.|hpi|ufo)";
+          bool isArchive = Regex.IsMatch(ofd.FileName, pattern);
+          HpiArchive ar = new HpiArchive();
+
+          if (isArchive)
+          {
+            if (ar.ExtractAiScripts(ofd.FileName))
+            {
+              ArchiveSelectDialog si = new ArchiveSelectDialog();
+              if (si.ShowDialog() == DialogResult.OK)
+              {
+                this.MergeAiFile(si.FileName);
+              }
+            }
+            else
+            {
+              string message = string.Format("{0} is not a valid AI design or archive and could not be used.", ofd.FileName);
+              MessageBox.Show(message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+          }
+          else
+          {
+            this.MergeAiFile(ofd.FileName);
+          }
+        }
+        else
+        {
+          string message = string.Format("{0} is not a valid AI design or archive and could not be used.", ofd.FileName);
+          MessageBox.Show(message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+      }
+    }
+
+    private bool ValidateSize(string fileName)
+    {
+      FileInfo fi = new FileInfo(fileName);
+      // Integer division drops the remainder before scaling, so 1,536,000 bytes gives 1500 KB and
+      // then 1.5.
+      double fPath = ((fi.Length / 1024) * 0.001);
+
+      // Files at or above 75 on this scale need the user to confirm before they are processed.
+      bool fs = fPath < 75;
+      if (!fs)
+      {
+        string message = string.Format("{0} is potentially a large archive at {1} MB in size.  This could take a few moments to process.  Continue?", fileName, fPath);
+        DialogResult response = MessageBox.Show(message, "Large File", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
+        fs = response == DialogResult.OK;
+      }
+      return fs;
+    }
+
+    private void MergeAiFile(string fileName)
+    {
+      if (ValidateSize(fileName))
+      {
+        // This flag is always true, so the merge dialog is always shown.
+        bool ooo = true;
+        // The merge source is loaded into a separate design so the current one stays unchanged
+        // until the user confirms.
+        Model.MergeAi.LoadFile(fileName);
+        if (ooo)
+        {
+          MergeAiForm maf = new MergeAiForm(Model);
+          DialogResult d = maf.ShowDialog(m_MainForm);
+          if (d == DialogResult.OK)
+          {
+            this.RefreshFilters();
+          }
+        }
+        else
+        {
+          MessageBox.Show("Merged with no conflicts", "Merge Ai", MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+      }
+      else
+      {
+        string message = string.Format("{0} is not a valid AI design or archive and could not be used.", fileName);
+        MessageBox.Show(message, "Open", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
+    }
+    
+    public int GetSelectedCount()
+    {
+      return Model.GetUnitsLength();
+    }
+
+    public bool SetTaDir()
+    {
+      bool b = Model.SetTaDir();
+      return b;
+    }
+
+    public void ShowPlayTest()
+    {
+      if (Model.Maps.Count > 0)
+      {
+        PlayTestDialog ptf = new PlayTestDialog(this);
+        ptf.ShowDialog(m_MainForm);
+      }
+      else
+      {
+        System.Windows.Forms.MessageBox.Show("Map data could not be read.  Please check your Total Annihilation directory under Preferences.", "Play Test", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+      }
+    }
+
+    public void OpenDonatePage()
+    {
+      string s =  "https://www.paypal.com/cgi-bin/webscr?cmd=_s-xclick&hosted_button_id=YOUR_BUTTON_ID";
+      System.Diagnostics.Process.Start(s);
+    }
+
+    public void OpenHelp()
+    {
+      System.Diagnostics.Process.Start("Said2help.chm");
+    }
+
+    public void OpenArchive()
+    {
+      OpenFileDialog ofd = new OpenFileDialog();
+      ofd.Filter = "Total Annihilation Archives|*.ufo;*.hpi;*.ccx;*.gp?";
+      ofd.Title = "Open Archive";
+      DialogResult dr = ofd.ShowDialog();
+
+      if (dr == DialogResult.OK)
+      {
+        try
+        {
+          ArchiveBrowserDialog hr = new ArchiveBrowserDialog();
+          hr.OpenArchive(ofd.FileName);
+          hr.ShowDialog(m_MainForm);
+       }
+        catch
+        {
+          MessageBox.Show("The file could not be read.", "HPI Reader", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+      }
+    }
+  #endregion
+
+  #region private methods
+    void ShowSplash()
+    {
+      m_Splash.ShowDialog(m_MainForm);
+    }
+
+    void CloseSplash()
+    {
+      m_Splash.Close();
+      m_MainForm.Focus();
+      m_MainForm.Enabled = true; 
+    }
+  #endregion
+  }
+}
