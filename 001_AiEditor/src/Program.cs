@@ -2,6 +2,7 @@ namespace AiEditor
 {
     using System;
     using System.Windows.Forms;
+    using AiDesigner;
 
     internal static class Program
     {
@@ -15,7 +16,7 @@ namespace AiEditor
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            AiDocument document = new AiDocument();
+            AiDesign document = new AiDesign();
             MainForm mainForm = new MainForm(document);
             Application.Run(mainForm);
         }

@@ -245,7 +245,7 @@ namespace AiDesigner
             UnitEntry fbiFile = null;
 
             //We want to get the application directory folder
-            string path = string.Format("{0}\\SAID2\\units", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+            string path = string.Format("{0}\\SAID2\\Units", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
 
             if (Directory.Exists(path))
             {
@@ -317,7 +317,7 @@ namespace AiDesigner
         internal int CountUnitFiles()
         {
             //We want to get the application directory folder
-            string path = string.Format("{0}\\SAID2\\units", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+            string path = string.Format("{0}\\SAID2\\Units", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
 
             if (Directory.Exists(path))
             {
@@ -336,12 +336,12 @@ namespace AiDesigner
         internal int CountMapFiles()
         {
             //We want to get the application directory folder
-            string path = string.Format("{0}\\SAID2\\maps", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+            string path = string.Format("{0}\\SAID2\\Maps", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
 
             if (Directory.Exists(path))
             {
                 DirectoryInfo dir = new DirectoryInfo(path);
-                // Reads %APPDATA%\SAID2\maps and counts "*.ota" files. Returns 0 when the folder
+                // Reads %APPDATA%\SAID2\Maps and counts "*.ota" files. Returns 0 when the folder
                 // is missing.
                 return dir.GetFiles("*.ota").Count();
             }

@@ -67,8 +67,9 @@ namespace AiDesigner
                     map.GameDirectory = gameDir;
                     map.Export();
 
-                // Example: a stored value of "C:\Games\TA " gives "C:\Games\TA\totala.exe".
-                string totalaExe = string.Format("{0}\\totala.exe", gameDir.Trim());
+                // Example: a stored value of "C:\Games\TA " gives "C:\Games\TA\totala.exe", joined
+                // with the system's own separator so that the start finds the file too.
+                string totalaExe = Path.Combine(gameDir.Trim(), "totala.exe");
 
                 // If the executable is missing, the click silently does nothing more.
                 if(File.Exists(totalaExe))

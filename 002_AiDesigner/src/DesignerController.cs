@@ -16,7 +16,7 @@ namespace AiDesigner
 
   #region members
     SettingsStore m_Registry = new SettingsStore();
-    AiModel m_Model = new AiModel();
+    AiDesign m_Model = new AiDesign();
     ProgressWindow m_Splash = new ProgressWindow();
 
     Form m_MainForm = new Form();
@@ -33,7 +33,7 @@ namespace AiDesigner
       get { return m_Registry; }
     }
 
-    public AiModel Model
+    public AiDesign Model
     {
       get { return m_Model; }
     }
@@ -46,6 +46,11 @@ namespace AiDesigner
       m_Registry.LoadSettings();
     }
 
+    public DesignerController(AiDesign model) : this()
+    {
+      m_Model = model;
+    }
+
     public void EditAiName()
     {
       // display the ai name dialog
@@ -53,8 +58,8 @@ namespace AiDesigner
       DialogResult d = g.ShowDialog(m_MainForm);
       if (d == DialogResult.OK)
       {
-        Model.CurrentAi.Name = g.GetValue();
-        Model.CurrentAi.WriteSite();
+        Model.CurrentAi.Name = g.GetAiName();
+        Model.CurrentAi.ResetUnits();
       } 
     }
 
@@ -120,7 +125,7 @@ namespace AiDesigner
               ArchiveSelectDialog si = new ArchiveSelectDialog();
               if (si.ShowDialog() == DialogResult.OK)
               {
-                Model.CurrentAi.LoadFile(si.FileName);
+                Model.CurrentAi.LoadFromFile(si.FileName);
               }
             }
             else
@@ -131,7 +136,7 @@ namespace AiDesigner
           }
           else
           {
-            Model.CurrentAi.LoadFile(ofd.FileName);
+            Model.CurrentAi.LoadFromFile(ofd.FileName);
           }
           // Runs even when nothing was loaded, so the unit view is rebuilt from whatever the
           // current design holds.
@@ -148,9 +153,9 @@ namespace AiDesigner
 
     public void RunStartup()
     {
-      m_Model.ProcessingFile += new EventHandler(Model_ProcessingFile);
-      m_Model.ProcessingArchive += new EventHandler(Model_ProcessingArchive);
-      m_Model.StartingLoad += new EventHandler(OnProgressLoaded);
+      m_Model.AddUnitLoaded(new EventHandler(Model_ProcessingFile));
+      m_Model.AddFileFound(new EventHandler(Model_ProcessingArchive));
+      m_Model.AddDataLoaded(new EventHandler(OnProgressLoaded));
 
       // The splash is modal; shown on this thread it blocks until closed, otherwise it is queued
       // on the form's thread and loading continues here.
@@ -167,13 +172,13 @@ namespace AiDesigner
       while (!m_Splash.Visible)
         ;
 
-      m_Model.Initialize();
-      int a = m_Model.GetUnitsLength();
-      m_Model.LoadTdfs();
-      // The bar gets one step per unit plus one for the final load step raised by StartingLoad.
+      m_Model.ReloadArchives();
+      int a = m_Model.CountUnitFiles();
+      m_Model.FinishLoading();
+      // The bar gets one step per unit plus one for the final load step raised by DataLoaded.
       int b = a + 1;
-      m_Splash.AdjustBar(b);
-      m_Model.Load();
+      m_Splash.SetMaximum(b);
+      m_Model.LoadAll();
 
       if (!m_MainForm.InvokeRequired)
       {
@@ -186,9 +191,9 @@ namespace AiDesigner
        m_MainForm.BeginInvoke(new MethodInvoker(this.CloseSplash));
       }
       // Handlers are removed so later model loads do not drive the closed splash.
-      m_Model.ProcessingFile -= new EventHandler(Model_ProcessingFile);
-      m_Model.ProcessingArchive -= new EventHandler(Model_ProcessingArchive);
-      m_Model.StartingLoad -= new EventHandler(OnProgressLoaded);
+      m_Model.RemoveUnitLoaded(new EventHandler(Model_ProcessingFile));
+      m_Model.RemoveFileFound(new EventHandler(Model_ProcessingArchive));
+      m_Model.RemoveDataLoaded(new EventHandler(OnProgressLoaded));
     }
 
     public void CheckTaDirectory()
@@ -285,8 +290,8 @@ namespace AiDesigner
   #region event handlers
     public void OnProgressLoaded(object sender, EventArgs e)
     {
-      m_Splash.SetText(("Loading main form..."));
-      m_Splash.StepBar();
+      m_Splash.SetStatus(("Loading main form..."));
+      m_Splash.IncrementProgress();
       Thread.Sleep(0);
     }
 
@@ -294,28 +299,28 @@ namespace AiDesigner
     {
       // The archive name arrives as the sender; if it is not a string the name shows as empty.
       string text = string.Format("Processing Archive '{0}' ...", sender as string);
-      m_Splash.SetText(text);
+      m_Splash.SetStatus(text);
     }
 
     private void Model_ProcessingFile(object sender, EventArgs e)
     {
       // Senders of any other type leave the text empty, but the bar still moves.
       string text = "";
-      if (sender is AiUnit)
+      if (sender is UnitEntry)
       {
-        AiUnit u = sender as AiUnit;
-        string unitSide = u.GetValueAsString("Side");
-        string unitName = u.GetValueAsString("Name");
+        UnitEntry u = sender as UnitEntry;
+        string unitSide = u.GetValue("Side");
+        string unitName = u.GetValue("Name");
         text = string.Format("Processing... {0} {1}", unitSide, unitName);
       }
-      else if (sender is MapTestInfo)
+      else if (sender is UnitRecord)
       {
-        MapTestInfo t = sender as MapTestInfo;
+        UnitRecord t = sender as UnitRecord;
         text = string.Format("Processing... {0}", t.InGameName);
       }
 
-      m_Splash.SetText(text);
-      m_Splash.AdvanceBarOne();
+      m_Splash.SetStatus(text);
+      m_Splash.IncrementProgress();
     }
 
     public void OpenAiProperties()
@@ -332,7 +337,7 @@ namespace AiDesigner
       DialogResult d = ak.ShowDialog(this.m_MainForm);
       if (d == DialogResult.OK)
       {
-        Model.CurrentAi.Name = ak.GetValue();
+        Model.CurrentAi.Name = ak.GetAiName();
       }
     }
 
@@ -347,7 +352,7 @@ namespace AiDesigner
       this.SaveAiFile(text);
       try
       {
-        Process.Start(text);
+        OpenDocument(text);
       }
       catch { }
     }
@@ -405,20 +410,20 @@ namespace AiDesigner
 
     System.IO.StreamWriter WritePriorityItems(System.IO.StreamWriter writer)
     {
-      AiUnit u;
-      foreach (KeyValuePair<string, AiUnit> unitentry in Model.CurrentAi.Units)
+      UnitEntry u;
+      foreach (KeyValuePair<string, UnitEntry> unitentry in Model.CurrentAi.Units)
       {
         u = unitentry.Value;
         // Weights are written for every unit with two decimals, including those with zero weight,
         // unlike the limit lines below.
-        writer.WriteLine(string.Format("Weight {0} {1:F2}", u.GetValueAsString("UnitName"), u.Weight));
+        writer.WriteLine(string.Format("Weight {0} {1:F2}", u.GetValue("UnitName"), u.Weight));
       }
 
       writer.WriteLine();
       writer.WriteLine("Plan Easy");
-      AiUnit previewUnit;
+      UnitEntry previewUnit;
       int x;
-      foreach (KeyValuePair<string, AiUnit> unitentry in Model.CurrentAi.Units)
+      foreach (KeyValuePair<string, UnitEntry> unitentry in Model.CurrentAi.Units)
       {
         previewUnit = unitentry.Value;
         // Limit scaled by the Easy factor and truncated toward zero, e.g. 0.5 * 7 = 3.5 written as
@@ -426,35 +431,35 @@ namespace AiDesigner
         x = (int)(m_EasyDefault * previewUnit.Limit);
         if (previewUnit.Limit > 0)
         {
-          writer.WriteLine(string.Format("Limit {0} {1}", previewUnit.GetValueAsString("UnitName"), x));
+          writer.WriteLine(string.Format("Limit {0} {1}", previewUnit.GetValue("UnitName"), x));
         }   
       }
       writer.WriteLine();
       writer.WriteLine("Plan Medium");
-      AiUnit acUnit;
+      UnitEntry acUnit;
       int cHard;
-      foreach (KeyValuePair<string, AiUnit> unitentry in Model.CurrentAi.Units)
+      foreach (KeyValuePair<string, UnitEntry> unitentry in Model.CurrentAi.Units)
       {
         acUnit = unitentry.Value;
         // Same truncation with the Medium factor: 0.75 * 7 = 5.25 is written as 5.
         cHard = (int)(m_MediumDefault * acUnit.Limit);
         if (acUnit.Limit > 0)
         {
-          writer.WriteLine(string.Format("Limit {0} {1}", acUnit.GetValueAsString("UnitName"), cHard));
+          writer.WriteLine(string.Format("Limit {0} {1}", acUnit.GetValue("UnitName"), cHard));
         }
       }
       writer.WriteLine();
       writer.WriteLine("Plan Hard");
-      AiUnit moUnit;
+      UnitEntry moUnit;
       int bHard;
-      foreach (KeyValuePair<string, AiUnit> unitentry in Model.CurrentAi.Units)
+      foreach (KeyValuePair<string, UnitEntry> unitentry in Model.CurrentAi.Units)
       {
         moUnit = unitentry.Value;
         // The Hard factor is 1.0, so the limit is written unchanged.
         bHard = (int)(m_HardDefault * moUnit.Limit);
         if (moUnit.Limit > 0)
         {
-          writer.WriteLine(string.Format("Limit {0} {1}", moUnit.GetValueAsString("UnitName"), bHard));
+          writer.WriteLine(string.Format("Limit {0} {1}", moUnit.GetValue("UnitName"), bHard));
         }
       }
       return writer;
@@ -482,7 +487,7 @@ namespace AiDesigner
           l = 50;
         }
         Random rc = new Random();
-        foreach (AiUnit u in Model.CurrentAi.Units.Values)
+        foreach (UnitEntry u in Model.CurrentAi.Units.Values)
         {
           // Random.Next excludes its upper bound, so limits fall in 0 to l-1; with the default of
           // 50 the largest limit is 49.
@@ -575,7 +580,7 @@ namespace AiDesigner
         bool ooo = true;
         // The merge source is loaded into a separate design so the current one stays unchanged
         // until the user confirms.
-        Model.MergeAi.LoadFile(fileName);
+        Model.MergeAi.LoadFromFile(fileName);
         if (ooo)
         {
           MergeAiForm maf = new MergeAiForm(Model);
@@ -599,12 +604,12 @@ namespace AiDesigner
     
     public int GetSelectedCount()
     {
-      return Model.GetUnitsLength();
+      return Model.CountUnitFiles();
     }
 
     public bool SetTaDir()
     {
-      bool b = Model.SetTaDir();
+      bool b = Model.PromptGameDirectory();
       return b;
     }
 
@@ -624,12 +629,12 @@ namespace AiDesigner
     public void OpenDonatePage()
     {
       string s =  "https://www.paypal.com/cgi-bin/webscr?cmd=_s-xclick&hosted_button_id=YOUR_BUTTON_ID";
-      System.Diagnostics.Process.Start(s);
+      OpenDocument(s);
     }
 
     public void OpenHelp()
     {
-      System.Diagnostics.Process.Start("Said2help.chm");
+      OpenDocument("Said2help.chm");
     }
 
     public void OpenArchive()
@@ -658,7 +663,25 @@ namespace AiDesigner
   #region private methods
     void ShowSplash()
     {
+      m_Splash.Owner = m_MainForm;
       m_Splash.ShowDialog(m_MainForm);
+    }
+
+    /// <summary>
+    /// Opens a document or an address in the program the desktop has for it. Mono cannot start a
+    /// document itself, so there the desktop's opener is started with it, the path's backslashes
+    /// turned into the system's separators.
+    /// </summary>
+    static void OpenDocument(string target)
+    {
+      if (Environment.OSVersion.Platform == PlatformID.Unix)
+      {
+        Process.Start("xdg-open", string.Format("\"{0}\"", target.Replace('\\', '/')));
+      }
+      else
+      {
+        Process.Start(target);
+      }
     }
 
     void CloseSplash()

@@ -87,7 +87,7 @@ namespace AiDesigner
 					HpiArchive.ExtractFile(intPtr, stringBuilder, stringBuilder3);
 					if ( this.aiDesign != null )
 					{
-						this.aiDesign.A ( stringBuilder3.ToString(), archivePath );
+						this.aiDesign.AddMap ( stringBuilder3.ToString(), archivePath );
 					}
 				}
 				num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);

@@ -6,7 +6,7 @@ using System;
 
 namespace AiDesigner
 {
-  public class MergeAiDialog : ViewBase
+  public class MergeAiDialog : BasePanel
   {
     private IContainer components;
     private ImageList smallIconsImageList;
@@ -18,12 +18,12 @@ namespace AiDesigner
     private FlowLayoutPanel mainFlowLayout;
     private bool LastChecked = false;
     
-    internal AiModel Model
+    internal AiDesign Model
     {
       get { return m_Model; }
       set { m_Model = value; }
     }
-    private AiModel m_Model = new AiModel();
+    private AiDesign m_Model = new AiDesign();
     protected override void Dispose(bool disposing)
     {
       if (disposing && (this.components != null))
@@ -151,9 +151,9 @@ namespace AiDesigner
       }
       list = list.ToUpper();
 
-      AiUnit ua; 
+      UnitEntry ua; 
       string ub;
-      foreach (AiUnit u in this.Model.CurrentAi.Units.Values)
+      foreach (UnitEntry u in this.Model.CurrentAi.Units.Values)
       {
         // Every unit in the current design must also exist in the merge design, or the indexer
         // throws.
@@ -186,11 +186,11 @@ namespace AiDesigner
       }
       list = list.ToUpper();
 
-      AiUnit ua;
+      UnitEntry ua;
       string ub;
       PictureBox pb;
 
-      foreach (AiUnit u in this.Model.CurrentAi.Units.Values)
+      foreach (UnitEntry u in this.Model.CurrentAi.Units.Values)
       {
         ua = this.Model.MergeAi.Units[u.Key];
         ub = string.Format("{0} {1}", u.Faction, u.UnitClass).ToUpper();
@@ -201,7 +201,7 @@ namespace AiDesigner
           pb = new PictureBox();
           pb.Width = 64;
           pb.Height = 64;
-          pb.BackgroundImage = u.GetGraphical();
+          pb.BackgroundImage = u.Image;
           pb.BackgroundImageLayout = ImageLayout.Stretch;
           this.mainFlowLayout.Controls.Add(pb);
         }

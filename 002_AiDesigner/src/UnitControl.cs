@@ -55,9 +55,16 @@ namespace AiDesigner
    this.Disable();
   }
 
+  /// <summary>
+  /// Mono raises Enter again from inside Select, before the card is active; the flag keeps that
+  /// from recursing.
+  /// </summary>
   void UnitViewEnter(object sender, EventArgs e)
   {
+   if (this.selecting) { return; }
+   this.selecting = true;
    base.Select();
+   this.selecting = false;
   }
   #endregion
   #region Methods
@@ -404,6 +411,7 @@ namespace AiDesigner
   /// </summary>
   private UnitEntry unit = new UnitEntry();
   Control focusedEditor;
+  bool selecting;
   IContainer components;
   ToolTip toolTip;
   NumericUpDown buildUpDown;

@@ -284,7 +284,7 @@ namespace AiDesigner
         /// </summary>
         internal System.Drawing.Bitmap LoadImage()
         {
-            string pcxFile = this.SourceFile.ToLower().Replace("fbi", "pcx");
+            string pcxFile = Path.ChangeExtension(this.SourceFile, "pcx");
 
             PcxDecoder pcxImage = new PcxDecoder();
             try
@@ -334,10 +334,14 @@ namespace AiDesigner
         /// <returns></returns>
         internal bool MatchesFilter()
         {
-            // Model must be set, or this throws. True when the design's class text contains the
-            // unit's TEDClass and the lower-cased Side equals the design's Faction.
-            return this.Model.UnitClass.ToLower().Contains(this.UnitClass) &&
-                   this.Faction.ToLower() == this.Model.Faction;
+            // Model must be set, or this throws. True when the design's class is ALL, is CHANGED and
+            // the unit has a weight or limit above zero, or is a text that contains the unit's
+            // TEDClass; and the design's Faction is ALL or equals the unit's Side. Case is ignored.
+            string unitClass = this.Model.UnitClass.ToUpper();
+            string faction = this.Model.Faction.ToUpper();
+            bool classMatches = unitClass == "CHANGED" ? (this.Weight > 0 || this.Limit > 0) :
+                                unitClass == "ALL" || unitClass.Contains(this.UnitClass.ToUpper());
+            return classMatches && (faction == "ALL" || this.Faction.ToUpper() == faction);
         }
     }
     #endregion
