@@ -67,9 +67,8 @@ namespace AiDesigner
                     map.GameDirectory = gameDir;
                     map.Export();
 
-                // Example: a stored value of "C:\Games\TA " gives "C:\Games\TA\totala.exe", joined
-                // with the system's own separator so that the start finds the file too.
-                string totalaExe = Path.Combine(gameDir.Trim(), "totala.exe");
+                // Example: a stored value of "C:\Games\TA " gives "C:\Games\TA\totala.exe".
+                string totalaExe = string.Format("{0}\\totala.exe", gameDir.Trim());
 
                 // If the executable is missing, the click silently does nothing more.
                 if(File.Exists(totalaExe))
