@@ -109,12 +109,17 @@ namespace AiDesigner.Tests
             TestGame.WhenShown("New AI Design", dialog =>
             {
                 TestGame.Find<TextBox>(dialog, "aiNameTextBox").Text = "Tank Rush";
+                TestGame.Find<TextBox>(dialog, "authorTextBox").Text = "Zora";
                 TestGame.Click(dialog, "OK");
             });
-            new DesignerController(design).EditAiName();
+            DesignerController controller = new DesignerController(design);
+            controller.EditAiName();
 
             Assert.Equal("Tank Rush AI", design.CurrentAi.Name);
             Assert.All(design.CurrentAi.Units.Values, unit => Assert.Equal(0M, unit.Weight + unit.Limit));
+            Assert.True(controller.CreatePlayTestFile());
+            string text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "AI", "aidesigner2.txt");
+            Assert.Contains("-Auth: Zora", File.ReadAllText(text));
         }
 
         [Fact]

@@ -387,6 +387,8 @@ namespace AiDesigner
     {
       System.IO.StreamWriter file;
       file = System.IO.File.CreateText(path);
+      // Reloaded so an author saved by New AI Design or Open since startup is written.
+      m_Registry.LoadSettings();
       string author = Registry.GetSetting("Author");
       if (author.Trim().Length == 0)
       {
