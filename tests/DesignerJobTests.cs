@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using AiDesigner;
+using Microsoft.Win32;
 using Xunit;
 
 namespace AiDesigner.Tests
@@ -34,6 +37,7 @@ namespace AiDesigner.Tests
         public void StartupLoadsTheGameArchivesAndShowsTheArmKbots()
         {
             string game = TestGame.Make();
+            TestGame.Pack(Path.Combine(game, "climbing.ufo"), "units\\..\\..\\climbed.fbi", "unit", "maps\\..\\..\\climbed.ota", "map");
             AiDesign design = new AiDesign();
             using (MainForm main = new MainForm(design))
             {
@@ -46,6 +50,25 @@ namespace AiDesigner.Tests
                 Assert.True(main.Enabled);
                 main.Close();
             }
+            // Entries whose names climb out of their folder are left in the archive.
+            Assert.Empty(Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "climbed.*"));
+
+            // Run on the form's own thread, startup loads as well and returns.
+            AiDesign own = new AiDesign();
+            Thread thread = new Thread(delegate()
+            {
+                using (Form owner = new Form())
+                {
+                    owner.Show();
+                    DesignerController controller = new DesignerController(own);
+                    controller.SetOwnerForm(owner);
+                    controller.RunStartup();
+                }
+            });
+            thread.IsBackground = true;
+            thread.Start();
+            Assert.True(thread.Join(30000));
+            Assert.Equal(3, own.CurrentAi.Units.Count);
         }
 
         [Fact]
@@ -87,10 +110,19 @@ namespace AiDesigner.Tests
                 form.Show();
                 new DesignerController(design).SelectAllClasses();
                 UnitControl card = (UnitControl)TestGame.Find<FlowLayoutPanel>(panel, "unitFlowLayout").Controls[1];
+                object changed = null;
+                card.AddChangedHandler(delegate(object sender, EventArgs e) { changed = sender; });
                 card.Select();
                 card.EnterEditMode();
                 TestGame.Find<NumericUpDown>(card, "buildUpDown").Value = 5;
+                Assert.Same(card, changed);
                 TestGame.Find<NumericUpDown>(card, "priorityUpDown").Value = 1.5M;
+
+                // Edited again after view mode, the card takes edit mode's colour and keeps its name.
+                card.Disable();
+                card.EnterEditMode();
+                Assert.Equal(SystemColors.ButtonHighlight, card.BackColor);
+                Assert.Equal("Peewee", card.Name);
                 form.Close();
             }
             Assert.Equal(5M, design.CurrentAi.Units["Peewee - ARMPW"].Limit);
@@ -159,6 +191,24 @@ namespace AiDesigner.Tests
             Assert.Equal(2.5M, design.CurrentAi.Units["Peewee - ARMPW"].Weight);
             Assert.Equal(7M, design.CurrentAi.Units["Peewee - ARMPW"].Limit);
             Assert.Equal(0M, design.CurrentAi.Units["AK - CORAK"].Limit);
+
+            // Open takes an archive named in upper case for an archive too, and offers its scripts.
+            string upper = Path.Combine(game, "RUSH.UFO");
+            File.Move(ufo, upper);
+            bool offered = false;
+            TestGame.WhenShown("Open AI Design", dialog =>
+            {
+                dialog.Controls.OfType<ComboBox>().First(box => box.Text == "").Text = upper;
+                TestGame.Click(dialog, "Open");
+            });
+            TestGame.WhenShown("Total Annihilaton Archive", dialog =>
+            {
+                offered = true;
+                TestGame.Find<ListBox>(dialog, "scriptListBox").SelectedIndex = 0;
+                TestGame.Click(dialog, "OK");
+            });
+            Assert.Equal(DialogResult.OK, controller.OpenDesign());
+            Assert.True(offered);
         }
 
         [Fact]
@@ -188,6 +238,12 @@ namespace AiDesigner.Tests
             Assert.Equal(0, new HpiArchive().ExtractArchiveFile(text, new StringBuilder("ai\\notes.txt"), new StringBuilder(text + ".txt")));
             Assert.Equal(0, new HpiArchive().ExtractArchiveFile(Path.Combine(game, "totala1.hpi"), new StringBuilder("units\\none.fbi"), new StringBuilder(text + ".fbi")));
             Assert.False(File.Exists(text + ".fbi"));
+
+            // A script whose name climbs out of the AI folder is left in the archive.
+            string climbing = Path.Combine(game, "climbing.ufo");
+            TestGame.Pack(climbing, "ai\\..\\..\\escaped.txt", "Weight ARMPW 1.00");
+            Assert.False(new HpiArchive().ExtractAiScripts(climbing));
+            Assert.False(File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "escaped.txt")));
         }
 
         [Fact]
@@ -248,8 +304,19 @@ namespace AiDesigner.Tests
         [Fact]
         public void RandomizeStaysWithinThePreferences()
         {
+            // Preferences that only the older key holds are used, also once the settings were saved.
+            RegistryKey own = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\SmallAiDesigner\");
+            own.DeleteValue("WeightMax", false);
+            own.DeleteValue("LimitMax", false);
+            RegistryKey older = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\VB and VBA Program Settings\Designer\Options");
+            older.SetValue("WeightMax", "0.7");
+            older.SetValue("LimitMax", "3");
             AiDesign design = TestGame.Load(TestGame.Make());
             DesignerController controller = new DesignerController(design);
+            TestGame.WhenShown("Random", box => TestGame.Click(box, "OK"));
+            controller.RandomizeWeights();
+            Assert.All(design.CurrentAi.Units.Values, unit => Assert.True(unit.Limit < 3 && unit.Weight < 0.7M));
+
             TestGame.WhenShown("Preferences", dialog =>
             {
                 TestGame.Find<TextBox>(dialog, "weightMaxTextBox").Text = "0.5";

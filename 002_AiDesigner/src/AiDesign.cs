@@ -433,6 +433,7 @@ namespace AiDesigner
                 regSettings.SaveSettings();
                 isFound = true;
             }
+            folderBrowser.Dispose();
 
             return isFound;
         }

@@ -87,7 +87,9 @@ namespace AiDesigner
                     p.StartInfo.Arguments = switches;
                     p.StartInfo.CreateNoWindow = true;
                     // The game is not waited on; the designer stays usable while it runs.
+                    // Disposing releases the handle to the game, not the game itself.
                     p.Start();
+                    p.Dispose();
                 }
             }
         }

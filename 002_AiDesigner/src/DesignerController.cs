@@ -110,10 +110,10 @@ namespace AiDesigner
       {
         if (ValidateSize(ofd.FileName))
         {
-          // Matches the extension anywhere in the path, not only at the end, and "gp." accepts any
-          // third letter, as the *.gp? filter does.
+          // Matches the extension in any case and anywhere in the path, not only at the end, and
+          // "gp." accepts any third letter, as the *.gp? filter does.
           string pattern = @".+?\.(ccx|gp.|hpi|ufo)";
-          bool isArchive = Regex.IsMatch(ofd.FileName, pattern);
+          bool isArchive = Regex.IsMatch(ofd.FileName, pattern, RegexOptions.IgnoreCase);
           HpiArchive ar = new HpiArchive();
 
           if (isArchive)
@@ -157,11 +157,11 @@ namespace AiDesigner
       m_Model.AddFileFound(new EventHandler(Model_ProcessingArchive));
       m_Model.AddDataLoaded(new EventHandler(OnProgressLoaded));
 
-      // The splash is modal; shown on this thread it blocks until closed, otherwise it is queued
-      // on the form's thread and loading continues here.
+      // On the form's own thread the splash is shown without blocking, so loading runs here and
+      // pumps its messages; otherwise it is queued modal on the form's thread.
       if (!m_MainForm.InvokeRequired)
       {
-        m_Splash.ShowDialog(this.m_MainForm);
+        m_Splash.Show(this.m_MainForm);
       }
       else
       {
@@ -394,19 +394,25 @@ namespace AiDesigner
       {
         author = "N/A";
       }
-      file.AutoFlush = true;
-      file.WriteLine("/");
-      file.WriteLine(string.Format("-Date: {0}", DateTime.Now.ToShortDateString()));
-      file.WriteLine(string.Format("-Auth: {0}", author)); 
-      file.WriteLine(string.Format("-Name: {0}", Model.CurrentAi.Name));
-      file.WriteLine(string.Format("-Used: {0}", "Small AI Designer 2.0.0"));
-      file.WriteLine("/");
-      file.WriteLine();
-      file.WriteLine("/ Build Priorities /");
-      // The writer is already flushing on every line, so the header is on disk even if writing the
-      // priorities throws.
-      file = WritePriorityItems(file);
-      file.Close();
+      try
+      {
+        file.AutoFlush = true;
+        file.WriteLine("/");
+        file.WriteLine(string.Format("-Date: {0}", DateTime.Now.ToShortDateString()));
+        file.WriteLine(string.Format("-Auth: {0}", author)); 
+        file.WriteLine(string.Format("-Name: {0}", Model.CurrentAi.Name));
+        file.WriteLine(string.Format("-Used: {0}", "Small AI Designer 2.0.0"));
+        file.WriteLine("/");
+        file.WriteLine();
+        file.WriteLine("/ Build Priorities /");
+        // The writer is already flushing on every line, so the header is on disk even if writing
+        // the priorities throws; the file is closed either way.
+        file = WritePriorityItems(file);
+      }
+      finally
+      {
+        file.Close();
+      }
       file = null;
     }
 
@@ -524,7 +530,7 @@ namespace AiDesigner
         if (ValidateSize(ofd.FileName))
         {
           string pattern = @".+?\.(ccx|gp.|hpi|ufo)";
-          bool isArchive = Regex.IsMatch(ofd.FileName, pattern);
+          bool isArchive = Regex.IsMatch(ofd.FileName, pattern, RegexOptions.IgnoreCase);
           HpiArchive ar = new HpiArchive();
 
           if (isArchive)

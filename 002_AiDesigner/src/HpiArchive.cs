@@ -77,17 +77,23 @@ namespace AiDesigner
 					{
 						text3 = string.Format("{0}\\{1}", text, Regex.Match(stringBuilder.ToString(), "(?<=\\\\).+").Value);
 						stringBuilder2 = new StringBuilder(text3);
-						HpiArchive.ExtractFile(intPtr, stringBuilder, stringBuilder2);
+						if ( HpiArchive.StaysInside ( text, text3 ) )
+						{
+							HpiArchive.ExtractFile(intPtr, stringBuilder, stringBuilder2);
+						}
 					}
 				}
 				if ( stringBuilder.ToString().ToLower().Contains("maps") && stringBuilder.ToString().ToLower().EndsWith("ota") )
 				{
 					text3 = string.Format("{0}\\{1}", text2, Regex.Match(stringBuilder.ToString(), "(?<=\\\\).+").Value);
 					stringBuilder3 = new StringBuilder(text3);
-					HpiArchive.ExtractFile(intPtr, stringBuilder, stringBuilder3);
-					if ( this.aiDesign != null )
+					if ( HpiArchive.StaysInside ( text2, text3 ) )
 					{
-						this.aiDesign.AddMap ( stringBuilder3.ToString(), archivePath );
+						HpiArchive.ExtractFile(intPtr, stringBuilder, stringBuilder3);
+						if ( this.aiDesign != null )
+						{
+							this.aiDesign.AddMap ( stringBuilder3.ToString(), archivePath );
+						}
 					}
 				}
 				num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);
@@ -115,13 +121,25 @@ namespace AiDesigner
 				{
 					string text2 = string.Format("{0}\\{1}", text, Regex.Match (stringBuilder.ToString(), "(?<=\\\\).+").Value);
 					StringBuilder stringBuilder2 = new StringBuilder(text2);
-					HpiArchive.ExtractFile (intPtr, stringBuilder, stringBuilder2);
-					result = true;
+					if ( HpiArchive.StaysInside ( text, text2 ) )
+					{
+						HpiArchive.ExtractFile (intPtr, stringBuilder, stringBuilder2);
+						result = true;
+					}
 				}
 				num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);
 			}
 			HpiArchive.CloseArchive(intPtr);
 			return result;
+		}
+		/// <summary>
+		/// Whether a target built from an entry's name stays inside the folder once its ".." segments
+		/// are resolved. Both paths separate folders with \, which counts as a separator on any system.
+		/// </summary>
+		static bool StaysInside ( string folder, string target )
+		{
+			string fullTarget = Path.GetFullPath ( target.Replace ( '\\', Path.DirectorySeparatorChar ) );
+			return fullTarget.StartsWith ( Path.GetFullPath ( folder.Replace ( '\\', Path.DirectorySeparatorChar ) ), StringComparison.Ordinal );
 		}
 		internal void ReadArchiveEntries ( string archivePath )
 		{
@@ -172,6 +190,7 @@ namespace AiDesigner
 			}
 			StringBuilder tntToExtractTo = new StringBuilder(text4);
 			HpiArchive.ExtractFile ( intPtr, fileToExtractFrom, tntToExtractTo );
+			HpiArchive.CloseArchive(intPtr);
 			File.Copy(mapTest.MapFileName, text5, true);
 			using ( StreamReader streamReader = File.OpenText ( text5 ) )
 			{
@@ -208,7 +227,6 @@ namespace AiDesigner
 			{
 				throw new Exception(string.Format("Unable to prepare the play test for {0}.", mapTest.InGameName));
 			}
-			HpiArchive.CloseArchive(intPtr);
 
 			StringBuilder archiveFileName = new StringBuilder(string.Format("{0}\\AiDesigner2.ufo", mapTest.GameDirectory));
 			StringBuilder fileFolderName = new StringBuilder(text3);

@@ -175,6 +175,11 @@ namespace AiDesigner
       {
         this.label2.Text = string.Format("Preview - {0} that will be merged", item.Text);
       }
+      for (int i = this.mainFlowLayout.Controls.Count - 1; i >= 0; i--)
+      {
+        // The pictures are the units' own, so only the boxes are disposed.
+        this.mainFlowLayout.Controls[i].Dispose();
+      }
       this.mainFlowLayout.Controls.Clear();
       
       string list = "";
@@ -318,6 +323,11 @@ namespace AiDesigner
             this.LastChecked = false;
           }
         }
+        else
+        {
+          // An unchecked group is no longer merged, so its units leave the preview.
+          this.PreviewAffectedUnits(null);
+        }
       }
     }
 
@@ -329,8 +339,8 @@ namespace AiDesigner
         item.Checked = !item.Checked;
         item.Selected = true;
       }
-      // OK is enabled only while a row is selected, not by how many rows are checked.
-      if (mainListView.SelectedItems.Count == 0)
+      // OK is enabled while a row is selected or any row is checked.
+      if (mainListView.SelectedItems.Count == 0 && mainListView.CheckedItems.Count == 0)
       {
         this.okButton.Enabled = false;
         return;

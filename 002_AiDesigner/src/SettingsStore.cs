@@ -85,8 +85,10 @@ namespace AiDesigner
       rd["Browse"] = rn.GetValue("Browse");
       rd["DeleteOld"] = rn.GetValue("DeleteOld");
 
-      // Values that are missing or not strings in the registry are replaced with these defaults,
-      // so numeric settings always have a value.
+      // The own key leaves missing values null, so GetSetting falls back to the older key. There,
+      // values that are missing or not strings are replaced with these defaults, so numeric
+      // settings always have a value.
+      if (rd == Cache) { return; }
       if (!(rd["EasyLimit"] is string)) { rd["EasyLimit"] = "50"; }
       if (!(rd["MediumLimit"] is string)) { rd["MediumLimit"] = "75"; }
       if (!(rd["HardLimit"] is string)) { rd["HardLimit"] = "100"; }
@@ -100,15 +102,19 @@ namespace AiDesigner
     }
 
     /// <summary>
-    /// Only the cached values are written, and only to the application's own key; nulls are stored
-    /// as empty strings.
+    /// Only the cached values are written, and only to the application's own key; nulls are not
+    /// written, so a setting the own key lacks still falls back to the older key.
     /// </summary>
     internal void SaveSettings()
     {
       string newValue;
       foreach (KeyValuePair<string, object> valuePair in Cache)
       {
-        newValue = valuePair.Value == null ? string.Empty : valuePair.Value.ToString();
+        if (valuePair.Value == null)
+        {
+          continue;
+        }
+        newValue = valuePair.Value.ToString();
         Vars.SetValue(valuePair.Key, newValue);
       }
     }

@@ -44,8 +44,13 @@ namespace AiDesigner
   {
   }
 
+  /// <summary>
+  /// Raised by both editors; only a value changed while the card is editable is reported, so a
+  /// value loaded into the editors leaves the card as it is.
+  /// </summary>
   void UnitViewValueChanged(object sender, EventArgs e)
   {
+   if (this.buildUpDown.ReadOnly) { return; }
    if (this.unitModifiedValue != null) { this.unitModifiedValue(this, new EventArgs()); }
    this.EnterEditMode();
   }
@@ -137,7 +142,11 @@ namespace AiDesigner
 
    if (this.priorityUpDown.IsDisposed || this.buildUpDown.IsDisposed)
    {
+    this.components.Dispose();
     this.InitializeComponent();
+    // The init routine also resets the card's colour and name.
+    this.BackColor = SystemColors.ButtonHighlight;
+    this.Name = this.Unit.Name;
     this.buildUpDown.Value = this.Unit.Limit;
     this.priorityUpDown.Value = this.Unit.Weight;
    }
@@ -334,6 +343,7 @@ namespace AiDesigner
    this.buildUpDown.TabIndex = 14;
    this.buildUpDown.Visible = false;
    this.buildUpDown.ValueChanged += new System.EventHandler(this.UnitViewLimitChanged);
+   this.buildUpDown.ValueChanged += new System.EventHandler(this.UnitViewValueChanged);
    // 
    // priorityUpDown
    //
@@ -350,6 +360,7 @@ namespace AiDesigner
    this.priorityUpDown.TabIndex = 15;
    this.priorityUpDown.Visible = false;
    this.priorityUpDown.ValueChanged += new System.EventHandler(this.UnitViewWeightChanged);
+   this.priorityUpDown.ValueChanged += new System.EventHandler(this.UnitViewValueChanged);
    // 
    // UnitView
    //
