@@ -7,14 +7,14 @@ namespace AiDesigner
 {
   public class SettingsStore
   {
-    SortedDictionary<string, object> Registry = new SortedDictionary<string, object>();
-    SortedDictionary<string, object> Cache = new SortedDictionary<string, object>();
+    SortedDictionary<string, object> olderValues = new SortedDictionary<string, object>();
+    SortedDictionary<string, object> ownValues = new SortedDictionary<string, object>();
     /// <summary>
     /// CreateSubKey opens the key, or creates it if absent, so both keys exist from construction
     /// on.
     /// </summary>
-    RegistryKey Saved = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\VB and VBA Program Settings\Designer\Options");
-    RegistryKey Vars = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"SOFTWARE\SmallAiDesigner\");
+    RegistryKey olderKey = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\VB and VBA Program Settings\Designer\Options");
+    RegistryKey ownKey = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\SmallAiDesigner\");
 
     /// <summary>
     /// Both tables need every name present, since GetSetting indexes them directly and would throw
@@ -22,8 +22,8 @@ namespace AiDesigner
     /// </summary>
     internal void LoadDefaults()
     {
-      AddDefaultEntries(Registry);
-      AddDefaultEntries(Cache);
+      AddDefaultEntries(olderValues);
+      AddDefaultEntries(ownValues);
     }
 
     internal void AddDefaultEntries(SortedDictionary<string, object> rn)
@@ -47,18 +47,18 @@ namespace AiDesigner
     
     public void LoadSettings()
     {
-      ImportRegistry(Saved, Registry);
-      ImportRegistry(Vars, Cache);
+      ImportRegistry(olderKey, olderValues);
+      ImportRegistry(ownKey, ownValues);
     }
 
     public string GetSetting(string name)
     {
       // Values from the application's own key come first; the older key is used only when the
       // first gives null.
-      object o = Cache[name];
+      object o = ownValues[name];
       if (o == null)
       {
-        o = Registry[name];
+        o = olderValues[name];
       }
       if (o != null)
       {
@@ -88,7 +88,7 @@ namespace AiDesigner
       // The own key leaves missing values null, so GetSetting falls back to the older key. There,
       // values that are missing or not strings are replaced with these defaults, so numeric
       // settings always have a value.
-      if (rd == Cache) { return; }
+      if (rd == ownValues) { return; }
       if (!(rd["EasyLimit"] is string)) { rd["EasyLimit"] = "50"; }
       if (!(rd["MediumLimit"] is string)) { rd["MediumLimit"] = "75"; }
       if (!(rd["HardLimit"] is string)) { rd["HardLimit"] = "100"; }
@@ -98,24 +98,24 @@ namespace AiDesigner
 
     internal void SetSetting(string name, string value)
     {
-      Cache[name] = value;
+      ownValues[name] = value;
     }
 
     /// <summary>
-    /// Only the cached values are written, and only to the application's own key; nulls are not
-    /// written, so a setting the own key lacks still falls back to the older key.
+    /// Only the own key's values, as loaded and set, are written, and only back to that key; nulls
+    /// are not written, so a setting the own key lacks still falls back to the older key.
     /// </summary>
     internal void SaveSettings()
     {
       string newValue;
-      foreach (KeyValuePair<string, object> valuePair in Cache)
+      foreach (KeyValuePair<string, object> valuePair in ownValues)
       {
         if (valuePair.Value == null)
         {
           continue;
         }
         newValue = valuePair.Value.ToString();
-        Vars.SetValue(valuePair.Key, newValue);
+        ownKey.SetValue(valuePair.Key, newValue);
       }
     }
   }
