@@ -51,14 +51,14 @@ namespace AiDesigner
       m_Model = model;
     }
 
-    public void EditAiName()
+    public void NewAiDesign()
     {
       // display the ai name dialog
-      DesignNameDialog g = new DesignNameDialog();
-      DialogResult d = g.ShowDialog(m_MainForm);
+      DesignNameDialog dialog = new DesignNameDialog();
+      DialogResult d = dialog.ShowDialog(m_MainForm);
       if (d == DialogResult.OK)
       {
-        Model.CurrentAi.Name = g.GetAiName();
+        Model.CurrentAi.Name = dialog.GetAiName();
         Model.CurrentAi.ResetUnits();
       } 
     }
@@ -173,11 +173,10 @@ namespace AiDesigner
         ;
 
       m_Model.ReloadArchives();
-      int a = m_Model.CountUnitFiles();
+      int unitCount = m_Model.CountUnitFiles();
       m_Model.FinishLoading();
       // The bar gets one step per unit plus one for the final load step raised by DataLoaded.
-      int b = a + 1;
-      m_Splash.SetMaximum(b);
+      m_Splash.SetMaximum(unitCount + 1);
       m_Model.LoadAll();
 
       if (!m_MainForm.InvokeRequired)
@@ -290,7 +289,7 @@ namespace AiDesigner
   #region event handlers
     public void OnProgressLoaded(object sender, EventArgs e)
     {
-      m_Splash.SetStatus(("Loading main form..."));
+      m_Splash.SetStatus("Loading main form...");
       m_Splash.IncrementProgress();
       Thread.Sleep(0);
     }
@@ -325,19 +324,19 @@ namespace AiDesigner
 
     public void OpenAiProperties()
     {
-      AiPropertiesDialog amf = new AiPropertiesDialog();
-      amf.Model = Model;
-      amf.ShowDialog(m_MainForm);
+      AiPropertiesDialog dialog = new AiPropertiesDialog();
+      dialog.Model = Model;
+      dialog.ShowDialog(m_MainForm);
     }
 
     public void SetAiName()
     {
-      DesignNameDialog ak = new DesignNameDialog();
-      ak.Text = "AI Design";
-      DialogResult d = ak.ShowDialog(this.m_MainForm);
+      DesignNameDialog dialog = new DesignNameDialog();
+      dialog.Text = "AI Design";
+      DialogResult d = dialog.ShowDialog(this.m_MainForm);
       if (d == DialogResult.OK)
       {
-        Model.CurrentAi.Name = ak.GetAiName();
+        Model.CurrentAi.Name = dialog.GetAiName();
       }
     }
 
@@ -361,8 +360,8 @@ namespace AiDesigner
     {
       string applicationDirectory = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
       // The play-test file always goes to the same fixed name, replacing the previous one.
-      string destFilename = applicationDirectory + "\\" + "AI" + "\\aidesigner2.txt";
-      string dir = applicationDirectory + "\\" + "AI";
+      string destFilename = applicationDirectory + "\\AI\\aidesigner2.txt";
+      string dir = applicationDirectory + "\\AI";
       if (!Directory.Exists(dir))
       {
         Directory.CreateDirectory(dir);
@@ -413,7 +412,6 @@ namespace AiDesigner
       {
         file.Close();
       }
-      file = null;
     }
 
     System.IO.StreamWriter WritePriorityItems(System.IO.StreamWriter writer)
@@ -429,45 +427,45 @@ namespace AiDesigner
 
       writer.WriteLine();
       writer.WriteLine("Plan Easy");
-      UnitEntry previewUnit;
-      int x;
+      UnitEntry easyUnit;
+      int easyLimit;
       foreach (KeyValuePair<string, UnitEntry> unitentry in Model.CurrentAi.Units)
       {
-        previewUnit = unitentry.Value;
+        easyUnit = unitentry.Value;
         // Limit scaled by the Easy factor and truncated toward zero, e.g. 0.5 * 7 = 3.5 written as
         // 3; units with a limit of zero or less get no line in any plan.
-        x = (int)(m_EasyDefault * previewUnit.Limit);
-        if (previewUnit.Limit > 0)
+        easyLimit = (int)(m_EasyDefault * easyUnit.Limit);
+        if (easyUnit.Limit > 0)
         {
-          writer.WriteLine(string.Format("Limit {0} {1}", previewUnit.GetValue("UnitName"), x));
+          writer.WriteLine(string.Format("Limit {0} {1}", easyUnit.GetValue("UnitName"), easyLimit));
         }   
       }
       writer.WriteLine();
       writer.WriteLine("Plan Medium");
-      UnitEntry acUnit;
-      int cHard;
+      UnitEntry mediumUnit;
+      int mediumLimit;
       foreach (KeyValuePair<string, UnitEntry> unitentry in Model.CurrentAi.Units)
       {
-        acUnit = unitentry.Value;
+        mediumUnit = unitentry.Value;
         // Same truncation with the Medium factor: 0.75 * 7 = 5.25 is written as 5.
-        cHard = (int)(m_MediumDefault * acUnit.Limit);
-        if (acUnit.Limit > 0)
+        mediumLimit = (int)(m_MediumDefault * mediumUnit.Limit);
+        if (mediumUnit.Limit > 0)
         {
-          writer.WriteLine(string.Format("Limit {0} {1}", acUnit.GetValue("UnitName"), cHard));
+          writer.WriteLine(string.Format("Limit {0} {1}", mediumUnit.GetValue("UnitName"), mediumLimit));
         }
       }
       writer.WriteLine();
       writer.WriteLine("Plan Hard");
-      UnitEntry moUnit;
-      int bHard;
+      UnitEntry hardUnit;
+      int hardLimit;
       foreach (KeyValuePair<string, UnitEntry> unitentry in Model.CurrentAi.Units)
       {
-        moUnit = unitentry.Value;
+        hardUnit = unitentry.Value;
         // The Hard factor is 1.0, so the limit is written unchanged.
-        bHard = (int)(m_HardDefault * moUnit.Limit);
-        if (moUnit.Limit > 0)
+        hardLimit = (int)(m_HardDefault * hardUnit.Limit);
+        if (hardUnit.Limit > 0)
         {
-          writer.WriteLine(string.Format("Limit {0} {1}", moUnit.GetValue("UnitName"), bHard));
+          writer.WriteLine(string.Format("Limit {0} {1}", hardUnit.GetValue("UnitName"), hardLimit));
         }
       }
       return writer;
@@ -567,17 +565,17 @@ namespace AiDesigner
       FileInfo fi = new FileInfo(fileName);
       // Integer division drops the remainder before scaling, so 1,536,000 bytes gives 1500 KB and
       // then 1.5.
-      double fPath = ((fi.Length / 1024) * 0.001);
+      double sizeInMb = ((fi.Length / 1024) * 0.001);
 
       // Files at or above 75 on this scale need the user to confirm before they are processed.
-      bool fs = fPath < 75;
-      if (!fs)
+      bool isAccepted = sizeInMb < 75;
+      if (!isAccepted)
       {
-        string message = string.Format("{0} is potentially a large archive at {1} MB in size.  This could take a few moments to process.  Continue?", fileName, fPath);
+        string message = string.Format("{0} is potentially a large archive at {1} MB in size.  This could take a few moments to process.  Continue?", fileName, sizeInMb);
         DialogResult response = MessageBox.Show(message, "Large File", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning);
-        fs = response == DialogResult.OK;
+        isAccepted = response == DialogResult.OK;
       }
-      return fs;
+      return isAccepted;
     }
 
     private void MergeAiFile(string fileName)
@@ -585,11 +583,11 @@ namespace AiDesigner
       if (ValidateSize(fileName))
       {
         // This flag is always true, so the merge dialog is always shown.
-        bool ooo = true;
+        bool hasConflicts = true;
         // The merge source is loaded into a separate design so the current one stays unchanged
         // until the user confirms.
         Model.MergeAi.LoadFromFile(fileName);
-        if (ooo)
+        if (hasConflicts)
         {
           MergeAiForm maf = new MergeAiForm(Model);
           DialogResult d = maf.ShowDialog(m_MainForm);
@@ -610,15 +608,14 @@ namespace AiDesigner
       }
     }
     
-    public int GetSelectedCount()
+    public int GetUnitCount()
     {
       return Model.CountUnitFiles();
     }
 
     public bool SetTaDir()
     {
-      bool b = Model.PromptGameDirectory();
-      return b;
+      return Model.PromptGameDirectory();
     }
 
     public void ShowPlayTest()

@@ -19,7 +19,7 @@ namespace AiDesigner
    design.AddDataLoaded(this.DataLoaded);
 
    ToolStripMenuItem menu = this.AddMenu("&File");
-   this.AddItem(menu, "&New AI Design...", this.controller.EditAiName);
+   this.AddItem(menu, "&New AI Design...", this.controller.NewAiDesign);
    this.AddItem(menu, "&Open...", delegate { this.controller.OpenDesign(); });
    this.AddItem(menu, "&Save...", this.controller.SaveDesign);
    this.AddItem(menu, "&Merge...", this.controller.MergeAiDesign);
@@ -76,7 +76,7 @@ namespace AiDesigner
   {
    this.BeginInvoke(new MethodInvoker(delegate
    {
-    this.statusLabel.Text = String.Format("{0} units", this.controller.GetSelectedCount());
+    this.statusLabel.Text = String.Format("{0} units", this.controller.GetUnitCount());
    }));
   }
   #endregion

@@ -145,7 +145,7 @@ namespace AiDesigner.Tests
                 TestGame.Click(dialog, "OK");
             });
             DesignerController controller = new DesignerController(design);
-            controller.EditAiName();
+            controller.NewAiDesign();
 
             Assert.Equal("Tank Rush AI", design.CurrentAi.Name);
             Assert.All(design.CurrentAi.Units.Values, unit => Assert.Equal(0M, unit.Weight + unit.Limit));
