@@ -90,7 +90,7 @@ namespace AiDesigner
       this.mainListView.TabIndex = 1;
       this.mainListView.UseCompatibleStateImageBehavior = false;
       this.mainListView.View = System.Windows.Forms.View.List;
-      this.mainListView.ItemChecked += new System.Windows.Forms.ItemCheckedEventHandler(this.MainListView_SelectedIndexChanged);
+      this.mainListView.ItemChecked += new System.Windows.Forms.ItemCheckedEventHandler(this.MainListView_ItemChecked);
       this.mainListView.SelectedIndexChanged += new System.EventHandler(this.MainListView_SelectedIndexChanged);
       // 
       // label2
@@ -141,30 +141,30 @@ namespace AiDesigner
     private void OkButton_Click(object sender, EventArgs e)
     {
       string list = "";
-      string unitClass;
+      string side;
       foreach (ListViewItem item in this.mainListView.CheckedItems)
       {
         // The first four characters give the side, "Arm" or "Core" after trimming, so each entry
         // reads like "ARM KBOT;" once uppercased.
-        unitClass = item.Text.Substring(0, 4).Trim();
-        list += string.Format("{0} {1};", unitClass, item.Tag);
+        side = item.Text.Substring(0, 4).Trim();
+        list += string.Format("{0} {1};", side, item.Tag);
       }
       list = list.ToUpper();
 
-      UnitEntry ua; 
-      string ub;
+      UnitEntry mergeUnit; 
+      string sideAndClass;
       foreach (UnitEntry u in this.Model.CurrentAi.Units.Values)
       {
         // Every unit in the current design must also exist in the merge design, or the indexer
         // throws.
-        ua = this.Model.MergeAi.Units[u.Key];
-        ub = string.Format("{0} {1}", u.Faction, u.UnitClass).ToUpper();
+        mergeUnit = this.Model.MergeAi.Units[u.Key];
+        sideAndClass = string.Format("{0} {1}", u.Faction, u.UnitClass).ToUpper();
         // A substring test against the whole list, so one tag such as "SHIP;ARM WATER" matches
         // both "ARM SHIP" and "ARM WATER".
-        if (list.Contains(ub))
+        if (list.Contains(sideAndClass))
         {
-          u.Weight = ua.Weight;
-          u.Limit = ua.Limit;
+          u.Weight = mergeUnit.Weight;
+          u.Limit = mergeUnit.Limit;
         }
       }
     }
@@ -183,25 +183,25 @@ namespace AiDesigner
       this.mainFlowLayout.Controls.Clear();
       
       string list = "";
-      string unitClass = "";
+      string side = "";
       if (item != null )
       {
-        unitClass = item.Text.Substring(0, 4).Trim();
-        list += string.Format("{0} {1};", unitClass, item.Tag);
+        side = item.Text.Substring(0, 4).Trim();
+        list += string.Format("{0} {1};", side, item.Tag);
       }
       list = list.ToUpper();
 
-      UnitEntry ua;
-      string ub;
+      UnitEntry mergeUnit;
+      string sideAndClass;
       PictureBox pb;
 
       foreach (UnitEntry u in this.Model.CurrentAi.Units.Values)
       {
-        ua = this.Model.MergeAi.Units[u.Key];
-        ub = string.Format("{0} {1}", u.Faction, u.UnitClass).ToUpper();
+        mergeUnit = this.Model.MergeAi.Units[u.Key];
+        sideAndClass = string.Format("{0} {1}", u.Faction, u.UnitClass).ToUpper();
         // Units with neither side nor class always appear; others appear only if selected and the
         // merge design gives them a weight or limit.
-        if (ub.Trim().Length == 0 || ((list.Contains(ub)) && (ua.Weight > 0 || ua.Limit > 0)))
+        if (sideAndClass.Trim().Length == 0 || ((list.Contains(sideAndClass)) && (mergeUnit.Weight > 0 || mergeUnit.Limit > 0)))
         {
           pb = new PictureBox();
           pb.Width = 64;
@@ -302,7 +302,7 @@ namespace AiDesigner
       this.PreviewAffectedUnits(null);
     }
 
-    private void MainListView_SelectedIndexChanged(object sender, System.Windows.Forms.ItemCheckedEventArgs e)
+    private void MainListView_ItemChecked(object sender, System.Windows.Forms.ItemCheckedEventArgs e)
     {
       // Reset just before the test, so the test always passes.
       this.LastChecked = false;
