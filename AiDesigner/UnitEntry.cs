@@ -78,7 +78,7 @@ namespace AiDesigner
             {
                 // Example: Name "Peewee" and UnitName "ARMPW" give "Peewee - ARMPW". A missing
                 // field shows as "???" in the key.
-                return ("" + this.GetValue ("Name") + " - " + this.GetValue ("UnitName") + "");
+                return (this.GetValue ("Name") + " - " + this.GetValue ("UnitName"));
             } 
         }
 
@@ -121,7 +121,7 @@ namespace AiDesigner
         {
             get
             {
-                return ("" + this.GetValue ("Side") + " " + this.GetValue ("Name") + "");
+                return (this.GetValue ("Side") + " " + this.GetValue ("Name"));
             } 
         }
 
@@ -223,7 +223,7 @@ namespace AiDesigner
         /// <summary>
         /// Key:Value pairs of the FBI file's contents, filled during construction
         /// </summary>
-        private Dictionary<string, string> qbin = new Dictionary<string, string>();
+        private Dictionary<string, string> fbiValues = new Dictionary<string, string>();
 
         /// <summary>
         /// Default ctor
@@ -234,7 +234,7 @@ namespace AiDesigner
         }
 
         /// <summary>
-        /// Initializes the `qbin` dictionary with the values read from the FBI file.
+        /// Initializes the `fbiValues` dictionary with the values read from the FBI file.
         /// </summary>
         public UnitEntry(string filePath, bool orig)
         {
@@ -247,13 +247,12 @@ namespace AiDesigner
             // Keys contain only letters and underscores, and '=' must follow the key directly.
             // [^;] also matches newlines, so a value lacking ';' runs on into the following lines.
             const string pattern = @"^\s*([A-Za-z_]+)=([^;]+)";
-            this.SourceFile = filePath;
 
             string data = sr.ReadToEnd();
-            MatchCollection mcol2 = Regex.Matches(data, pattern, RegexOptions.Multiline);
+            MatchCollection matches = Regex.Matches(data, pattern, RegexOptions.Multiline);
 
             //load our HashList with some data
-            foreach (Match m in mcol2)
+            foreach (Match m in matches)
             {
                 try
                 {
@@ -263,9 +262,9 @@ namespace AiDesigner
                     string val = m.Groups[2].Value;
 
                     // The first occurrence of a key wins; later repeats are ignored.
-                    if (!qbin.ContainsKey(key))
+                    if (!fbiValues.ContainsKey(key))
                     {
-                        qbin.Add(key, val);
+                        fbiValues.Add(key, val);
                     }
 
                 }
@@ -276,7 +275,6 @@ namespace AiDesigner
             }
 
             sr.Close();
-            sr = null;
         }
 
         /// <summary>
@@ -313,11 +311,11 @@ namespace AiDesigner
             // Property names are upper-cased to match the stored keys, so "Side" and "SIDE" read
             // the same field.
             property = property.ToUpper();
-            string ret = "TA";
+            string ret;
 
-            if (qbin.Keys.Contains(property))
+            if (fbiValues.Keys.Contains(property))
             {
-                ret = qbin[property].ToString();
+                ret = fbiValues[property];
             }
             else
             {
