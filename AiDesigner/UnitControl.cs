@@ -109,16 +109,16 @@ namespace AiDesigner
   /// </summary>
   void UnitViewMouseEnter(object sender, System.EventArgs e)
   {
-   UnitPanel windowManager = this.Parent.Parent as UnitPanel;
-   if ((windowManager != null) && (this.BackColor != SystemColors.ButtonHighlight))
+   UnitPanel unitPanel = this.Parent.Parent as UnitPanel;
+   if ((unitPanel != null) && (this.BackColor != SystemColors.ButtonHighlight))
    {
     this.BackColor = SystemColors.ControlLightLight;
    }
   }
   void UnitViewMouseLeave(object sender, System.EventArgs e)
   {
-   UnitPanel windowManager = this.Parent.Parent as UnitPanel;
-   if ((windowManager != null) && (this.BackColor != SystemColors.ButtonHighlight))
+   UnitPanel unitPanel = this.Parent.Parent as UnitPanel;
+   if ((unitPanel != null) && (this.BackColor != SystemColors.ButtonHighlight))
    {
     this.BackColor = SystemColors.ControlLight;
    }
@@ -238,18 +238,18 @@ namespace AiDesigner
      stringFormat.Alignment = StringAlignment.Near;
      gfx.DrawString(this.Unit.Description, drawFont, SystemBrushes.WindowText, rect, stringFormat);
 
-     using (Font fontTest = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point))
+     using (Font valueFont = new Font("Microsoft Sans Serif", 8.25f, FontStyle.Regular, GraphicsUnit.Point))
      {
-      rect = new Rectangle(104, 73, (int)(49), 17);
+      rect = new Rectangle(104, 73, 49, 17);
       TextRenderer.DrawText(gfx, "Limit #", drawFont, rect, Color.Black, this.BackColor);
 
       rect = new Rectangle(107, 98, 61, 20);
       gfx.FillRectangle(SystemBrushes.Control, rect);
       rect = new Rectangle(106, 97, 60, 19);
       gfx.DrawRectangle(SystemPens.ControlDark, rect);
-      TextRenderer.DrawText(gfx, this.Unit.Limit.ToString(), fontTest, rect, Color.Black, this.buildUpDown.BackColor, TextFormatFlags.VerticalCenter);
+      TextRenderer.DrawText(gfx, this.Unit.Limit.ToString(), valueFont, rect, Color.Black, this.buildUpDown.BackColor, TextFormatFlags.VerticalCenter);
 
-      rect = new Rectangle(171, 73, (int)(68), 17);
+      rect = new Rectangle(171, 73, 68, 17);
       TextRenderer.DrawText(gfx, "Priority %", drawFont, rect, Color.Black, this.BackColor);
 
       rect = new Rectangle(174, 98, 61, 20);
@@ -258,7 +258,7 @@ namespace AiDesigner
       gfx.DrawRectangle(SystemPens.ControlDark, rect);
       // Two decimals, matching DecimalPlaces: 1.5 gives "1.50".
       string priorityValue = String.Format("{0:0.00}", this.Unit.Weight);
-      TextRenderer.DrawText(gfx, priorityValue, fontTest, rect, Color.Black, this.priorityUpDown.BackColor, TextFormatFlags.VerticalCenter);
+      TextRenderer.DrawText(gfx, priorityValue, valueFont, rect, Color.Black, this.priorityUpDown.BackColor, TextFormatFlags.VerticalCenter);
      }
     }
     if (this.Unit.Image != null)
@@ -396,7 +396,7 @@ namespace AiDesigner
     // it. Only then does it load the new one.
     if (this.unit != value)
     {
-     if ((this.unit != null) && (this.unit != null))
+     if (this.unit != null)
      {
       this.unit.RemoveChanged(AttributeValueChanged);
       this.unit.Limit = this.buildUpDown.Value;
