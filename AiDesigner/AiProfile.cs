@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text.RegularExpressions;
 #pragma warning disable 1591
 
@@ -36,9 +35,9 @@ namespace AiDesigner
   /// </summary>
   internal void LoadFromFile(string pathAndFileName)
   {
-   SettingsStore ai = new SettingsStore();
-   ai.LoadDefaults();
-   ai.LoadSettings();
+   SettingsStore settings = new SettingsStore();
+   settings.LoadDefaults();
+   settings.LoadSettings();
 
    using (System.IO.StreamReader reader = System.IO.File.OpenText(pathAndFileName))
    {
@@ -57,11 +56,11 @@ namespace AiDesigner
     string FallbackAIname = Regex.Match(pathAndFileName, @"(?<=\\)[^\\]+?(?=\.txt)", RegexOptions.IgnoreCase).Value;
 
     // Write AI Name to Meta Data
-    if (AIname.Trim().Length > 0) { ai.SetSetting("AI Name", AIname); }
-    else { ai.SetSetting("AI Name", FallbackAIname); }
-    if (AIauthor.Trim().Length > 0) { ai.SetSetting("Author", AIauthor); }
-    else { ai.SetSetting("Author", "N/A"); }
-    ai.SaveSettings();
+    if (AIname.Trim().Length > 0) { settings.SetSetting("AI Name", AIname); }
+    else { settings.SetSetting("AI Name", FallbackAIname); }
+    if (AIauthor.Trim().Length > 0) { settings.SetSetting("Author", AIauthor); }
+    else { settings.SetSetting("Author", "N/A"); }
+    settings.SaveSettings();
 
     Int32 limit; string limitValue;
     foreach (UnitEntry unit in this.Units.Values)
@@ -74,7 +73,6 @@ namespace AiDesigner
      Decimal weight = 0;
 
      string weightValue = Regex.Match(content.ToLower(), weightPattern.ToLower(), RegexOptions.IgnoreCase).Groups[1].Value;
-     if (weightValue.Trim().Length == 0) { weightValue = Regex.Match(content.ToLower(), weightPattern.ToLower(), RegexOptions.IgnoreCase).Groups[1].Value; }
      
      // A limit in the Plan Hard section wins. Otherwise the first limit anywhere in the file is
      // used.
@@ -109,8 +107,6 @@ namespace AiDesigner
    get { return aiName; }
    set
    {
-    CultureInfo info = new CultureInfo("en-US", false);
-    TextInfo textInfo = info.TextInfo;
     aiName = value;
     if (aiName.ToLower().EndsWith(" ai"))
     {
