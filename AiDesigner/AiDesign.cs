@@ -85,7 +85,7 @@ namespace AiDesigner
         /// <summary>
         /// Local instance of the archive reader
         /// </summary>
-        HpiArchive m_backup = new HpiArchive();
+        HpiArchive m_archive = new HpiArchive();
 
         /// <summary>
         /// Local instance of the progress window
@@ -164,9 +164,6 @@ namespace AiDesigner
                 // result the same on every machine. A null value throws.
                 unitClass = text.ToTitleCase(value.ToLower());
 
-                cultInfo = null;
-                text = null;
-
                 // Unlike Faction, this raises the event even when the value is unchanged.
                 if (onPropertyChanged != null)
                 {
@@ -217,7 +214,7 @@ namespace AiDesigner
         /// </summary>
         internal AiDesign()
         {
-            m_backup = new HpiArchive(this);
+            m_archive = new HpiArchive(this);
         }
 
         /// <summary>
@@ -352,7 +349,7 @@ namespace AiDesigner
         /// Loads the given file into our existing Ai.
         /// </summary>
         /// <param name="path"></param>
-        internal void RemoveUnit(string path)
+        internal void LoadDesign(string path)
         {
             m_currentAi.LoadFromFile(path);
         }
@@ -406,7 +403,7 @@ namespace AiDesigner
                 gameDir = regSettings.GetSetting("TADir");
             }
 
-            return gameDir.ToString();
+            return gameDir;
         }
 
         /// <summary>
@@ -451,7 +448,7 @@ namespace AiDesigner
 
             // Requires at least one open form; index 0 is the first form opened.
             Form mainForm = Application.OpenForms[0];
-            Form waitform = new Form();
+            Form waitform;
 
             string gameDir = regSettings.GetSetting("TADir");
 
@@ -477,7 +474,7 @@ namespace AiDesigner
                         onFileFound(file.Name, new EventArgs());
                     }
 
-                    m_backup.ExtractUnitsAndMaps(file.FullName);
+                    m_archive.ExtractUnitsAndMaps(file.FullName);
                 }
 
             }
