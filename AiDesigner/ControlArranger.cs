@@ -4,22 +4,22 @@ namespace AiDesigner
 {
     public static class ControlArranger
     {
-        private static bool flag = false;
+        private static bool refreshing = false;
 
         public static void RefreshAll(this Control.ControlCollection ctrlColl)
         {
             // Static guard: DoEvents below can dispatch another RefreshAll, on any collection,
             // before this loop ends. That nested call returns at once instead of recursing.
-            if (flag) { return; }
+            if (refreshing) { return; }
 
-            flag = true;
+            refreshing = true;
             foreach (Control ctrl in ctrlColl)
             {
                 ctrl.Refresh();
                 // Lets each control paint before the next one refreshes.
                 Application.DoEvents();
             }
-            flag = false;
+            refreshing = false;
         }
     }
 }
