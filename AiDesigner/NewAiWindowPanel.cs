@@ -23,10 +23,10 @@ namespace AiDesigner
    // Skipped in the designer so design time never reads the settings file.
    if (!this.DesignMode)
    {
-    iniFile.LoadDefaults();
-    iniFile.LoadSettings();
-    aiNameTextBox.Text = iniFile.GetSetting("AI Name");
-    authorTextBox.Text = iniFile.GetSetting("Author");
+    settings.LoadDefaults();
+    settings.LoadSettings();
+    aiNameTextBox.Text = settings.GetSetting("AI Name");
+    authorTextBox.Text = settings.GetSetting("Author");
    }
   }
   /// <summary>
@@ -52,9 +52,9 @@ namespace AiDesigner
   /// </summary>
   public override void OnPanelRefresh()
   {
-   iniFile.SetSetting("Author", authorTextBox.Text);
-   iniFile.SetSetting("AI Name", aiNameTextBox.Text);
-   iniFile.SaveSettings();
+   settings.SetSetting("Author", authorTextBox.Text);
+   settings.SetSetting("AI Name", aiNameTextBox.Text);
+   settings.SaveSettings();
    base.OnPanelRefresh();
   }
    
@@ -154,7 +154,7 @@ namespace AiDesigner
   #endregion
   #endregion
   #region Fields
-  SettingsStore iniFile = new SettingsStore();
+  SettingsStore settings = new SettingsStore();
   System.ComponentModel.IContainer components;
   System.Windows.Forms.TextBox aiNameTextBox;
   System.Windows.Forms.TextBox authorTextBox;
