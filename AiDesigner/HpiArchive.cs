@@ -52,32 +52,32 @@ namespace AiDesigner
 		{
 			IntPtr intPtr = HpiArchive.OpenArchive(archivePath);
 			StringBuilder stringBuilder = new StringBuilder(256);
-			uint num = 0u;
-			uint num2 = 0u;
-			int num3 = 0;
-			string text = string.Format("{0}\\SAID2\\Units\\", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
-			string text2 = string.Format("{0}\\SAID2\\Maps\\", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
-			if ( !Directory.Exists ( text ) )
+			uint type = 0u;
+			uint size = 0u;
+			int next = 0;
+			string unitsFolder = string.Format("{0}\\SAID2\\Units\\", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
+			string mapsFolder = string.Format("{0}\\SAID2\\Maps\\", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
+			if ( !Directory.Exists ( unitsFolder ) )
 			{
-				Directory.CreateDirectory ( text );
+				Directory.CreateDirectory ( unitsFolder );
 			}
-			if ( !Directory.Exists ( text2 ) )
+			if ( !Directory.Exists ( mapsFolder ) )
 			{
-				Directory.CreateDirectory ( text2 );
+				Directory.CreateDirectory ( mapsFolder );
 			}
-			num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);
-			while ( num3 != 0 )
+			next = HpiArchive.GetArchiveFiles(intPtr, next, stringBuilder, out type, out size);
+			while ( next != 0 )
 			{
-				string text3 = "";
+				string target = "";
 				StringBuilder stringBuilder2 = null;
 				StringBuilder stringBuilder3 = null;
 				if ( stringBuilder.ToString().ToLower().Contains("units") || stringBuilder.ToString().ToLower().Contains("unitpics") )
 				{
 					if ( stringBuilder.ToString().ToLower().EndsWith(".pcx") || stringBuilder.ToString().ToLower().EndsWith(".fbi") )
 					{
-						text3 = string.Format("{0}\\{1}", text, Regex.Match(stringBuilder.ToString(), "(?<=\\\\).+").Value);
-						stringBuilder2 = new StringBuilder(text3);
-						if ( HpiArchive.StaysInside ( text, text3 ) )
+						target = string.Format("{0}\\{1}", unitsFolder, Regex.Match(stringBuilder.ToString(), "(?<=\\\\).+").Value);
+						stringBuilder2 = new StringBuilder(target);
+						if ( HpiArchive.StaysInside ( unitsFolder, target ) )
 						{
 							HpiArchive.ExtractFile(intPtr, stringBuilder, stringBuilder2);
 						}
@@ -85,9 +85,9 @@ namespace AiDesigner
 				}
 				if ( stringBuilder.ToString().ToLower().Contains("maps") && stringBuilder.ToString().ToLower().EndsWith("ota") )
 				{
-					text3 = string.Format("{0}\\{1}", text2, Regex.Match(stringBuilder.ToString(), "(?<=\\\\).+").Value);
-					stringBuilder3 = new StringBuilder(text3);
-					if ( HpiArchive.StaysInside ( text2, text3 ) )
+					target = string.Format("{0}\\{1}", mapsFolder, Regex.Match(stringBuilder.ToString(), "(?<=\\\\).+").Value);
+					stringBuilder3 = new StringBuilder(target);
+					if ( HpiArchive.StaysInside ( mapsFolder, target ) )
 					{
 						HpiArchive.ExtractFile(intPtr, stringBuilder, stringBuilder3);
 						if ( this.aiDesign != null )
@@ -96,7 +96,7 @@ namespace AiDesigner
 						}
 					}
 				}
-				num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);
+				next = HpiArchive.GetArchiveFiles(intPtr, next, stringBuilder, out type, out size);
 			}
 			HpiArchive.CloseArchive(intPtr);
 		}
@@ -104,30 +104,30 @@ namespace AiDesigner
 		{
 			IntPtr intPtr = HpiArchive.OpenArchive(archivePath);
 			StringBuilder stringBuilder = new StringBuilder(256);
-			uint num = 0u;
-			uint num2 = 0u;
-			int num3 = 0;
+			uint type = 0u;
+			uint size = 0u;
+			int next = 0;
 			bool result = false;
-			string text = string.Format("{0}\\SAID2\\Ai\\", System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
-			if ( Directory.Exists(text) )
+			string aiFolder = string.Format("{0}\\SAID2\\Ai\\", System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
+			if ( Directory.Exists(aiFolder) )
 			{
-				Directory.Delete(text, true);
+				Directory.Delete(aiFolder, true);
 			}
-			Directory.CreateDirectory(text);
-			num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);
-			while ( num3 != 0 )
+			Directory.CreateDirectory(aiFolder);
+			next = HpiArchive.GetArchiveFiles(intPtr, next, stringBuilder, out type, out size);
+			while ( next != 0 )
 			{
 				if ( stringBuilder.ToString().ToLower().Contains("ai") && stringBuilder.ToString().ToLower().EndsWith(".txt") )
 				{
-					string text2 = string.Format("{0}\\{1}", text, Regex.Match (stringBuilder.ToString(), "(?<=\\\\).+").Value);
-					StringBuilder stringBuilder2 = new StringBuilder(text2);
-					if ( HpiArchive.StaysInside ( text, text2 ) )
+					string target = string.Format("{0}\\{1}", aiFolder, Regex.Match (stringBuilder.ToString(), "(?<=\\\\).+").Value);
+					StringBuilder stringBuilder2 = new StringBuilder(target);
+					if ( HpiArchive.StaysInside ( aiFolder, target ) )
 					{
 						HpiArchive.ExtractFile (intPtr, stringBuilder, stringBuilder2);
 						result = true;
 					}
 				}
-				num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);
+				next = HpiArchive.GetArchiveFiles(intPtr, next, stringBuilder, out type, out size);
 			}
 			HpiArchive.CloseArchive(intPtr);
 			return result;
@@ -145,54 +145,52 @@ namespace AiDesigner
 		{
 			IntPtr intPtr = HpiArchive.OpenArchive(archivePath);
 			StringBuilder stringBuilder = new StringBuilder(256);
-			uint num = 0u;
-			uint num2 = 0u;
-			int num3 = 0;
-			num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);
-			while ( num3 != 0 )
+			uint type = 0u;
+			uint size = 0u;
+			int next = 0;
+			next = HpiArchive.GetArchiveFiles(intPtr, next, stringBuilder, out type, out size);
+			while ( next != 0 )
 			{
 				EventHandler eventHandler = this.ArchiveEntryFound;
 				EventHandler eventHandler2 = this.ArchiveEntryListed;
-				if (eventHandler != null && num == 0u)
+				if (eventHandler != null && type == 0u)
 				{
-					this.ArchiveEntryFound.Invoke(stringBuilder.ToString(), (EventArgs)null);
+					this.ArchiveEntryFound.Invoke(stringBuilder.ToString(), null);
 				}
-				if (eventHandler2 != null && num == 0u)
+				if (eventHandler2 != null && type == 0u)
 				{
-					this.ArchiveEntryListed.Invoke(stringBuilder.ToString(), (EventArgs)null);
+					this.ArchiveEntryListed.Invoke(stringBuilder.ToString(), null);
 				}
-				num3 = HpiArchive.GetArchiveFiles(intPtr, num3, stringBuilder, out num, out num2);
+				next = HpiArchive.GetArchiveFiles(intPtr, next, stringBuilder, out type, out size);
 			}
 			HpiArchive.CloseArchive(intPtr);
 		}
 		public int ExtractArchiveFile ( string archivePath, StringBuilder fileName, StringBuilder targetName )
 		{
 			IntPtr intPtr = HpiArchive.OpenArchive(archivePath);
-			new StringBuilder(256);
-			int result = 0;
-			result = HpiArchive.ExtractFile(intPtr, fileName, targetName);
+			int result = HpiArchive.ExtractFile(intPtr, fileName, targetName);
 			HpiArchive.CloseArchive(intPtr);
 			return result;
 		}
 		internal void PreparePlayTest ( UnitRecord mapTest )
 		{
 			IntPtr intPtr = HpiArchive.OpenArchive(mapTest.ArchiveFileName);
-			string text = string.Format("maps\\{0}.tnt", mapTest.InGameName);
-			StringBuilder fileToExtractFrom = new StringBuilder(text);
-			string text2 = string.Format("{0}\\SAID2\\Maps\\", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
-			string text3 = string.Format("{0}\\AI\\\\aidesigner2.txt", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
-			string text4 = string.Format("{0}\\AI Designer - {1}.tnt", text2, mapTest.InGameName);
-			string text5 = string.Format("{0}\\AI Designer - {1}.ota", text2, mapTest.InGameName);
+			string tntName = string.Format("maps\\{0}.tnt", mapTest.InGameName);
+			StringBuilder fileToExtractFrom = new StringBuilder(tntName);
+			string mapsFolder = string.Format("{0}\\SAID2\\Maps\\", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
+			string aiFile = string.Format("{0}\\AI\\\\aidesigner2.txt", Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData));
+			string tntCopy = string.Format("{0}\\AI Designer - {1}.tnt", mapsFolder, mapTest.InGameName);
+			string otaCopy = string.Format("{0}\\AI Designer - {1}.ota", mapsFolder, mapTest.InGameName);
 			string input = "";
-			if (!System.IO.Directory.Exists(text2))
+			if (!System.IO.Directory.Exists(mapsFolder))
 			{
-				System.IO.Directory.CreateDirectory(text2);
+				System.IO.Directory.CreateDirectory(mapsFolder);
 			}
-			StringBuilder tntToExtractTo = new StringBuilder(text4);
+			StringBuilder tntToExtractTo = new StringBuilder(tntCopy);
 			HpiArchive.ExtractFile ( intPtr, fileToExtractFrom, tntToExtractTo );
 			HpiArchive.CloseArchive(intPtr);
-			File.Copy(mapTest.MapFileName, text5, true);
-			using ( StreamReader streamReader = File.OpenText ( text5 ) )
+			File.Copy(mapTest.MapFileName, otaCopy, true);
+			using ( StreamReader streamReader = File.OpenText ( otaCopy ) )
 			{
 				input = streamReader.ReadToEnd();
 			}
@@ -221,7 +219,7 @@ namespace AiDesigner
 				{
 					input = input.Replace(matchValue, "SCHEMACOUNT=1;");
 				}
-				File.WriteAllText(text5, input);
+				File.WriteAllText(otaCopy, input);
 			}
 			else
 			{
@@ -229,16 +227,16 @@ namespace AiDesigner
 			}
 
 			StringBuilder archiveFileName = new StringBuilder(string.Format("{0}\\AiDesigner2.ufo", mapTest.GameDirectory));
-			StringBuilder fileFolderName = new StringBuilder(text3);
-			StringBuilder fileToCreate = new StringBuilder ( "AI\\aidesigner2.txt" );
-			StringBuilder destinationTargetFileName = new StringBuilder(string.Format("Maps\\AI Designer - {0}.tnt", mapTest.InGameName));
-			StringBuilder targetFileName = new StringBuilder(text4);
-			StringBuilder destinationTargetFileName2 = new StringBuilder(text5);
-			StringBuilder destinationTargetFileName3 = new StringBuilder(string.Format("Maps\\AI Designer - {0}.ota", mapTest.InGameName));
+			StringBuilder aiSource = new StringBuilder(aiFile);
+			StringBuilder aiEntry = new StringBuilder ( "AI\\aidesigner2.txt" );
+			StringBuilder tntEntry = new StringBuilder(string.Format("Maps\\AI Designer - {0}.tnt", mapTest.InGameName));
+			StringBuilder tntSource = new StringBuilder(tntCopy);
+			StringBuilder otaSource = new StringBuilder(otaCopy);
+			StringBuilder otaEntry = new StringBuilder(string.Format("Maps\\AI Designer - {0}.ota", mapTest.InGameName));
 			IntPtr intPtr2 = HpiArchive.CreateArchive(archiveFileName, IntPtr.Zero);
-			HpiArchive.AddFile(intPtr2, fileToCreate, fileFolderName);
-			HpiArchive.AddFile(intPtr2, destinationTargetFileName, targetFileName);
-			HpiArchive.AddFile(intPtr2, destinationTargetFileName3, destinationTargetFileName2);
+			HpiArchive.AddFile(intPtr2, aiEntry, aiSource);
+			HpiArchive.AddFile(intPtr2, tntEntry, tntSource);
+			HpiArchive.AddFile(intPtr2, otaEntry, otaSource);
 			HpiArchive.PackArchive(intPtr2, IntPtr.Zero);
 		}
 	}
