@@ -123,7 +123,7 @@ namespace AiDesigner
       this.Controls.Add(this.label1);
       this.Name = "MergeAiWindowPanel";
       this.Size = new System.Drawing.Size(607, 402);
-      this.Load += new System.EventHandler(this.MergeAiForm_Load);
+      this.Load += new System.EventHandler(this.MergeAiDialog_Load);
       this.Controls.SetChildIndex(this.label1, 0);
       this.Controls.SetChildIndex(this.cancelButton, 0);
       this.Controls.SetChildIndex(this.okButton, 0);
@@ -212,7 +212,7 @@ namespace AiDesigner
         }
       }
     }
-    private void MergeAiForm_Load(object sender, EventArgs e)
+    private void MergeAiDialog_Load(object sender, EventArgs e)
     {
       ListViewItem li = new ListViewItem("Arm Aircraft");
       li.Tag = "VTOL";
