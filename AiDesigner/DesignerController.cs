@@ -478,36 +478,36 @@ namespace AiDesigner
       {
         // Reloaded so changes made in the preferences since startup take effect.
         m_Registry.LoadSettings();
-        decimal w = 0;
-        int l = 0;
-        decimal.TryParse(Registry.GetSetting("WeightMax"), out w);
-        int.TryParse(Registry.GetSetting("LimitMax"), out l);
+        decimal weightMax = 0;
+        int limitMax = 0;
+        decimal.TryParse(Registry.GetSetting("WeightMax"), out weightMax);
+        int.TryParse(Registry.GetSetting("LimitMax"), out limitMax);
         // An unparsable or zero setting leaves the value at 0, so the fallbacks 100 and 50 are
         // used instead.
-        if (w == 0)
+        if (weightMax == 0)
         {
-          w = 100;
+          weightMax = 100;
         }
-        if (l == 0)
+        if (limitMax == 0)
         {
-          l = 50;
+          limitMax = 50;
         }
-        Random rc = new Random();
+        Random random = new Random();
         foreach (UnitEntry u in Model.CurrentAi.Units.Values)
         {
-          // Random.Next excludes its upper bound, so limits fall in 0 to l-1; with the default of
-          // 50 the largest limit is 49.
-          int limit = rc.Next(0, l);
-          // NextDouble is below 1, so weights fall in 0 up to but not reaching w, e.g. 0 to just
-          // under 100.
-          decimal weight = (decimal)rc.NextDouble() * w;
-          if (limit > l)
+          // Random.Next excludes its upper bound, so limits fall in 0 to limitMax-1; with the
+          // default of 50 the largest limit is 49.
+          int limit = random.Next(0, limitMax);
+          // NextDouble is below 1, so weights fall in 0 up to but not reaching weightMax, e.g. 0
+          // to just under 100.
+          decimal weight = (decimal)random.NextDouble() * weightMax;
+          if (limit > limitMax)
           {
-            limit = l;
+            limit = limitMax;
           }
-          if (weight > w)
+          if (weight > weightMax)
           {
-            weight = w;
+            weight = weightMax;
           }
           u.Limit = limit;
           u.Weight = weight;
